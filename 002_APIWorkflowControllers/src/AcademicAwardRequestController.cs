@@ -1,0 +1,171 @@
+using BLL.Workflow._IAppServices.Academic;
+using DAL.Workflow.WorkflowGlobal.Academic.Employment;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.Extensions.Configuration;
+using Models.Workflow;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+using SharedKernel.Global.Filters;
+using DALTATO.ApiCoreBase;
+using DALTATO.ExtensionMethods;
+using DALTATO.Integration;
+using System;
+using System.Net;
+using System.Threading.Tasks;
+
+namespace API.Workflow.Controllers
+{
+    public class AcademicAwardRequestController: DALTATOControllerBaseController
+    {
+        private readonly IAcademicAwardAppService _appService;
+        public AcademicAwardRequestController(IAcademicAwardAppService appService, IConfiguration configuration, IIntegrationManagerForCore integrationManager): base(configuration, integrationManager)
+        {
+            _appService = appService;
+        }
+
+        [HttpGet]
+        public IActionResult GetAcademicAward()
+        {
+            return GetOk(1);
+        }
+
+        [DALTATOAuthorizationAction]
+        [HttpPost]
+        [Route("SearchAcademicAwardRequest")]
+        public async Task<IActionResult> SearchAcademicAwardRequest([FromBody] RequestSearchDto search)
+        {
+            try
+            {
+                var result = _appService.GetAll(search);
+                return GetOk(result);
+            }
+            catch (Exception ex)
+            {
+                return await GetProblem(ex);
+            }
+        }
+        [DALTATOAuthorizationAction]
+        [HttpGet]
+        [Route("GetDetails/{id}")]
+        public async Task<IActionResult> GetDetails(int id)
+        {
+            try
+            {
+
+                var application = _appService.GetDetails(id);
+                return GetOk(application);
+
+
+            }
+            catch (Exception ex)
+            {
+                return await GetProblem(ex);
+
+            }
+        }
+        [DALTATOAuthorizationAction]
+        [HttpGet]
+        [Route("GetWithOutSigById/{id}")]
+        public async Task<IActionResult> GetWithOutSigById(int id)
+        {
+            try
+            {
+
+                var application = _appService.GetWithOutSigById(id);
+                return GetOk(application);
+
+
+            }
+            catch (Exception ex)
+            {
+                return await GetProblem(ex);
+
+            }
+        }
+
+        [HttpGet("{id}")]
+        public async Task<IActionResult> Get(int id)
+        {
+            try
+            {
+
+                var application = _appService.GetById(id);
+                return GetOk(application);
+
+
+            }
+            catch (Exception ex)
+            {
+                return await GetProblem(ex);
+
+            }
+        }
+
+        [DALTATOAuthorizationAction]
+        [HttpPut("{id}")]
+        public async Task<IActionResult> Put(int id, WfMasterRequestDto value)
+        {
+
+            value.SetEditAuditProperties(CreateModifyDto.CreateFactory(ActionBy, ActionDate, CreateModifyDto.FillOptions.Modify));
+            try
+            {
+                _appService.LogData = DAL.Workflow.HeaderData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+                value.MasterRequestCode = id;
+                _appService.Edit(value, out var preAppMailAdd);
+                return GetOk(preAppMailAdd);
+            }
+            catch (Exception ex)
+            {
+                return await GetProblem(ex);
+            }
+        }
+        [DALTATOAuthorizationAction]
+        [HttpPost]
+        public async Task<IActionResult> Post([FromBody] WfMasterRequestDto value)
+        {
+            value.SetAuditProperties(CreateModifyDto.CreateFactory(ActionBy, ActionDate, CreateModifyDto.FillOptions.Create), false);
+            try
+            {
+                _appService.LogData = DAL.Workflow.HeaderData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+                _appService.Add(value, out var preAppMailAdd);
+                return GetOk(preAppMailAdd);
+            }
+            catch (Exception ex)
+            {
+                return await GetProblem(ex);
+
+            }
+        }
+
+        [DALTATOAuthorizationAction]
+        [HttpDelete("{id}")]
+        public async Task<IActionResult> Delete(int id)
+        {
+            try
+            {
+                _appService.LogData = DAL.Workflow.HeaderData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+                _appService.Remove(id);
+                return GetOk(System.Net.HttpStatusCode.OK);
+            }
+            catch (Exception ex)
+            {
+                return await GetProblem(ex);
+            }
+        }
+        [HttpPost]
+        [Route("SearchAwardRequestByType")]
+        public async Task<IActionResult> SearchAwardRequestByType([FromBody] RequestSearchDto search,int awardType)
+        {
+            try
+            {
+                var result = _appService.GetRequestsByType(search, awardType);
+                return GetOk(result);
+            }
+            catch (Exception ex)
+            {
+                return await GetProblem(ex);
+            }
+        }
+    }
+}

@@ -1,0 +1,125 @@
+using BLL.Workflow._IAppServices.AdministrativeRequests;
+using BLL.Workflow._IAppServices;
+using DAL.Workflow;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.Extensions.Configuration;
+using Models.Workflow;
+using Models.Workflow.AdministrativeRequests.Dto;
+using Models.Workflow.BasicData.Dto;
+using SharedKernel.Global.Filters;
+using SST.ExtensionMethods.Paging;
+using SST.Integration;
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Threading.Tasks;
+
+namespace API.Workflow.Controllers
+{
+    public class EmployeeDelegationRequestController : WorkflowBaseController
+    {
+        private readonly IEmployeeDelegationRequestAppService _appService;
+        private readonly IMasterRequestsSignatureAppService _appServiceSignature;
+
+        public EmployeeDelegationRequestController(IEmployeeDelegationRequestAppService appService, IMasterRequestsSignatureAppService appServiceSignature, IConfiguration configuration, IIntegrationManagerForCore integrationManager) :
+            base(configuration, integrationManager)
+        {
+            _appService = appService;
+            _appServiceSignature = appServiceSignature;
+        }
+
+        [HttpGet("{id}")]
+        public async Task<IActionResult> Get(int id)
+        {
+            try
+            {
+                var model = await _appService.GetById(id);
+                return GetOk(model);
+            }
+            catch (Exception ex)
+            {
+                return await GetProblem(ex);
+            }
+        }
+
+        [SSTAuthorizationAction]
+        [HttpPost]
+        public async Task<IActionResult> Post([FromBody] WfMasterRequestDto value)
+        {
+            // fill audit properties
+            value.SetAuditProperties(CreateModifyDto
+              .CreateFactory(ActionBy, ActionDate, CreateModifyDto.FillOptions.Add));
+            try
+            {
+                _appService.LogData = HeaderData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+
+                _appService.SendMailData = HeaderData.SendMailData(IsSendMail, IsGeneralPassword);
+
+                await _appService.Add(value);
+                return GetOk(new MasterRequestPostResponseDto
+                {
+                    MasterRequestCode = value.MasterRequestCode ?? 0
+                });
+            }
+            catch (Exception ex)
+            {
+                return await GetProblem(ex);
+            }
+        }
+
+        [HttpGet]
+        // GetMasterRequestsSigsByDelegationId
+        [Route("GetMasterRequestsSigsByDelegationId")]
+        public async Task<IActionResult> GetMasterRequestsSigsByDelegationId(int delegationId)
+        {
+            try
+            {
+                var masterRequestCode = _appService.GetMasterRequestCodeByDelegationId(delegationId);
+
+                var entities = await _appServiceSignature.GetMasterRequestsSignatures(masterRequestCode, false);
+
+                return GetOk(entities);
+            }
+            catch (Exception ex)
+            {
+                return await GetProblem(ex);
+            }
+        }
+
+        [HttpGet]
+        [Route("GetMasterRequestByDelegationId/{id}")]
+        public async Task<IActionResult> GetMasterRequestByDelegationId(int id)
+        {
+            try
+            {
+                var masterRequestCode = _appService.GetMasterRequestCodeByDelegationId(id);
+                var model = await _appService.GetById(masterRequestCode);
+                return GetOk(model);
+            }
+            catch (Exception ex)
+            {
+                return await GetProblem(ex);
+            }
+        }
+
+        [SSTAuthorizationAction]
+        [HttpDelete("DeleteRequestByDelegationId/{id}")]
+        public async Task<IActionResult> DeleteRequestByDelegationId(int id)
+        {
+            try
+            {
+                _appService.LogData = HeaderData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+
+                var masterRequestCode = _appService.GetMasterRequestCodeByDelegationId(id);
+
+                await _appService.Remove(masterRequestCode, ActionBy);
+
+                return GetOk(HttpStatusCode.OK);
+            }
+            catch (Exception ex)
+            {
+                return await GetProblem(ex);
+            }
+        }
+    }
+}
