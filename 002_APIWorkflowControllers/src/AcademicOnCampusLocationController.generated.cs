@@ -8,17 +8,16 @@ using Newtonsoft.Json;
 using SharedKernel.Global.Filters;
 
 using Models.Workflow;
-using Models.Workflow.Lookups;
 
-using GlobalIntegration = SST.Integration.IntegrationManager;
+using GlobalIntegration = DALTATO.Integration.IntegrationManager;
 
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
 
-using SST.ApiCoreBase;
-using SST.Integration;
-using SST.ExtensionMethods;
-using SST.ExtensionMethods.Paging;
+using DALTATO.ApiCoreBase;
+using DALTATO.Integration;
+using DALTATO.ExtensionMethods;
+using DALTATO.ExtensionMethods.Paging;
 
 using BLL.Workflow._IAppServices.Academic;
 using BLL.Workflow._IAppServices;
@@ -30,7 +29,7 @@ namespace API.Workflow.Controllers
     /// Lookup controller for on-campus locations, with the same list, read, create, update and
     /// delete pattern as the other lookup controllers.
     /// </summary>
-    public class AcademicOnCampusLocationController : SSTControllerBaseController
+    public class AcademicOnCampusLocationController : DALTATOControllerBaseController
     {
         #region Properties
         private readonly IAcademicOnCampusLocationAppService _appService;

@@ -8,17 +8,16 @@ using Newtonsoft.Json;
 using SharedKernel.Global.Filters;
 
 using Models.Workflow;
-using Models.Workflow.Lookups;
 
-using GlobalIntegration = SST.Integration.IntegrationManager;
+using GlobalIntegration = DALTATO.Integration.IntegrationManager;
 
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
 
-using SST.ApiCoreBase;
-using SST.Integration;
-using SST.ExtensionMethods;
-using SST.ExtensionMethods.Paging;
+using DALTATO.ApiCoreBase;
+using DALTATO.Integration;
+using DALTATO.ExtensionMethods;
+using DALTATO.ExtensionMethods.Paging;
 
 using BLL.Workflow._IAppServices.Academic;
 using BLL.Workflow._IAppServices;
@@ -30,7 +29,7 @@ namespace API.Workflow.Controllers
     /// Lookup controller for outcome types; every failure is returned through GetProblem rather
     /// than thrown.
     /// </summary>
-    public class AcademicOutcomeTypeController : SSTControllerBaseController
+    public class AcademicOutcomeTypeController : DALTATOControllerBaseController
     {
         #region Properties
         private readonly IAcademicOutcomeTypeAppService _appService;

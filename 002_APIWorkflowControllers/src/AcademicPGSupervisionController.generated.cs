@@ -10,15 +10,15 @@ using SharedKernel.Global.Filters;
 using Models.Workflow;
 using Models.Workflow.Lookups;
 
-using GlobalIntegration = SST.Integration.IntegrationManager;
+using GlobalIntegration = DALTATO.Integration.IntegrationManager;
 
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
 
-using SST.ApiCoreBase;
-using SST.Integration;
-using SST.ExtensionMethods;
-using SST.ExtensionMethods.Paging;
+using DALTATO.ApiCoreBase;
+using DALTATO.Integration;
+using DALTATO.ExtensionMethods;
+using DALTATO.ExtensionMethods.Paging;
 
 using BLL.Workflow._IAppServices.Academic;
 using BLL.Workflow._IAppServices;
@@ -30,7 +30,7 @@ namespace API.Workflow.Controllers
     /// Supervision request controller; the route name comes from the class name, which differs from
     /// the file name.
     /// </summary>
-    public class AcademicPGSupervisionRequestController : SSTControllerBaseController
+    public class AcademicPGSupervisionRequestController : DALTATOControllerBaseController
     {
         #region Properties
         private readonly IAcademicPGSupervisionAppService _appService;
@@ -57,7 +57,7 @@ namespace API.Workflow.Controllers
         /// <summary>
         /// Search is a POST so the criteria can travel in the body; results are paged.
         /// </summary>
-        [SSTAuthorizationAction()]
+        [DALTATOAuthorizationAction()]
         [HttpPost]
         [Route("SearchAcademicPGSupervisionRequest")]
         public async Task<IActionResult> SearchAcademicPGSupervisionRequest([FromBody] RequestSearchDto search)
@@ -74,7 +74,7 @@ namespace API.Workflow.Controllers
         }
         #endregion
         #region HttpGet - single
-        [SSTAuthorizationAction()]
+        [DALTATOAuthorizationAction()]
         [HttpGet]
         [Route("GetDetails/{id}")]
         public async Task<IActionResult> GetDetails(int id)
@@ -92,7 +92,7 @@ namespace API.Workflow.Controllers
         #endregion
 
         #region HttpGet - single
-        [SSTAuthorizationAction()]
+        [DALTATOAuthorizationAction()]
         [HttpGet]
         [Route("GetWithOutSigById/{id}")]
         public async Task<IActionResult> GetWithOutSigById(int id)
@@ -111,7 +111,7 @@ namespace API.Workflow.Controllers
         #endregion
         #region HttpGet - Single
         /// <summary>
-        /// Unlike the other single reads here, this one has no SSTAuthorizationAction attribute.
+        /// Unlike the other single reads here, this one has no DALTATOAuthorizationAction attribute.
         /// </summary>
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
@@ -128,7 +128,7 @@ namespace API.Workflow.Controllers
         }
         #endregion
         #region HttpPut
-        [SSTAuthorizationAction()]
+        [DALTATOAuthorizationAction()]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, WfMasterRequestDto value)
         {
@@ -160,7 +160,7 @@ namespace API.Workflow.Controllers
         }
         #endregion
         #region HttpPost
-        [SSTAuthorizationAction()]
+        [DALTATOAuthorizationAction()]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] WfMasterRequestDto value)
         {
@@ -187,7 +187,7 @@ namespace API.Workflow.Controllers
         }
         #endregion
         #region HttpDelete
-        [SSTAuthorizationAction()]
+        [DALTATOAuthorizationAction()]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -207,7 +207,7 @@ namespace API.Workflow.Controllers
         #region RequestsByType
         /// <summary>
         /// instituteCode has no source attribute, so it binds from the query string while the
-        /// search comes from the body; this action has no SSTAuthorizationAction attribute.
+        /// search comes from the body; this action has no DALTATOAuthorizationAction attribute.
         /// </summary>
         [HttpPost]
         [Route("SearchPGSupervisionRequestByType")]

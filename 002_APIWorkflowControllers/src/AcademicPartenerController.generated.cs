@@ -8,18 +8,16 @@ using Newtonsoft.Json;
 using SharedKernel.Global.Filters;
 
 using Models.Workflow;
-using Models.Workflow.AcademicDto;
-using Models.Workflow.Lookups;
 
-using GlobalIntegration = SST.Integration.IntegrationManager;
+using GlobalIntegration = DALTATO.Integration.IntegrationManager;
 
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
 
-using SST.ApiCoreBase;
-using SST.Integration;
-using SST.ExtensionMethods;
-using SST.ExtensionMethods.Paging;
+using DALTATO.ApiCoreBase;
+using DALTATO.Integration;
+using DALTATO.ExtensionMethods;
+using DALTATO.ExtensionMethods.Paging;
 
 using BLL.Workflow._IAppServices.Academic;
 using BLL.Workflow._IAppServices;
@@ -31,7 +29,7 @@ namespace API.Workflow.Controllers
     /// Lookup controller for partners; the class name is spelled differently from the service and
     /// DTO it uses, and route names follow the class name.
     /// </summary>
-    public class AcademicPartenerController : SSTControllerBaseController
+    public class AcademicPartenerController : DALTATOControllerBaseController
     {
         #region Properties
         private readonly IAcademicPartnerAppService _appService;

@@ -7,9 +7,9 @@ using Models.Workflow.AdministrativeRequests.Dto;
 using Models.Workflow.Lookup;
 using Newtonsoft.Json.Linq;
 using SharedKernel.Global.Filters;
-using SST.ApiCoreBase;
-using SST.ExtensionMethods.Paging;
-using SST.Integration;
+using DALTATO.ApiCoreBase;
+using DALTATO.ExtensionMethods.Paging;
+using DALTATO.Integration;
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -17,7 +17,7 @@ using System.Threading.Tasks;
 
 namespace API.Workflow.Controllers
 {
-    public class ChangeSectionDepartRequestController : SSTControllerBaseController
+    public class ChangeSectionDepartRequestController : DALTATOControllerBaseController
     {
         private readonly IChangeSectionDepartRequestAppService _appService;
 
@@ -34,7 +34,7 @@ namespace API.Workflow.Controllers
         }
 
         //SearchChangeSectionDepartRequest
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SearchChangeSectionDepartRequest")]
         public async Task<IActionResult> SearchChangeSectionDepartRequest([FromBody] RequestSearchDto search)
@@ -51,7 +51,7 @@ namespace API.Workflow.Controllers
         }
 
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("GetDetails/{id}")]
         //GetDetails
@@ -67,7 +67,7 @@ namespace API.Workflow.Controllers
                 return await GetProblem(ex);
             }
         }
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         // GetWithOutSigById
         [Route("GetWithOutSigById/{id}")]
@@ -100,7 +100,7 @@ namespace API.Workflow.Controllers
         }
 
         //WfChangeSectionDepartRequest
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, WfChangeSectionDepartRequestSaveDto value)
         {
@@ -133,7 +133,7 @@ namespace API.Workflow.Controllers
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] WfChangeSectionDepartRequestSaveDto value)
         {
@@ -166,7 +166,7 @@ namespace API.Workflow.Controllers
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {

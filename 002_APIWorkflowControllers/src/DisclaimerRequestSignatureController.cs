@@ -3,11 +3,11 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
 using Models.Workflow.AdministrativeRequests.Dto;
 using SharedKernel.Global.Filters;
-using SST.Integration;
+using DALTATO.Integration;
 using System;
 using System.Net;
 using System.Threading.Tasks;
-using SST.ExtensionMethods.Paging;
+using DALTATO.ExtensionMethods.Paging;
 using DAL.Workflow;
 using DAL.Workflow.Models;
 using Newtonsoft.Json.Linq;
@@ -26,7 +26,7 @@ namespace API.Workflow.Controllers
             _appServiceSignatures = appServiceSignatures;
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         // GetDisclaimerSignatureById
         [Route("GetDisclaimerSignatureById/{id}")]
@@ -44,7 +44,7 @@ namespace API.Workflow.Controllers
         }
 
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("GetDisclaimerRequestsSignatures/{id}")]
         public async Task<IActionResult> GetDisclaimerRequestsSignatures(int id)
@@ -61,7 +61,7 @@ namespace API.Workflow.Controllers
         }
 
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("GetDisclaimerRequestSignaturesByUser")]
         public async Task<IActionResult> GetDisclaimerRequestSignaturesByUser([FromBody] RequestSearchDto search)
@@ -78,7 +78,7 @@ namespace API.Workflow.Controllers
         }
 
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SaveDisclaimerSignature")]
         public async Task<IActionResult> SaveDisclaimerSignature([FromBody] DisclaimerSignatureDto value)

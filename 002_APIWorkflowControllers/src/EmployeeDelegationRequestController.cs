@@ -7,8 +7,8 @@ using Models.Workflow;
 using Models.Workflow.AdministrativeRequests.Dto;
 using Models.Workflow.BasicData.Dto;
 using SharedKernel.Global.Filters;
-using SST.ExtensionMethods.Paging;
-using SST.Integration;
+using DALTATO.ExtensionMethods.Paging;
+using DALTATO.Integration;
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -42,7 +42,7 @@ namespace API.Workflow.Controllers
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] WfMasterRequestDto value)
         {
@@ -102,7 +102,7 @@ namespace API.Workflow.Controllers
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpDelete("DeleteRequestByDelegationId/{id}")]
         public async Task<IActionResult> DeleteRequestByDelegationId(int id)
         {

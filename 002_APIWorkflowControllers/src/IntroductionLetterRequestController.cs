@@ -6,8 +6,8 @@ using Microsoft.Extensions.Configuration;
 using BLL.Workflow._IAppServices.AdministrativeRequests;
 using Models.Workflow;
 using SharedKernel.Global.Filters;
-using SST.ExtensionMethods.Paging;
-using SST.Integration;
+using DALTATO.ExtensionMethods.Paging;
+using DALTATO.Integration;
 using Models.Workflow.AdministrativeRequests.Dto;
 using Newtonsoft.Json.Linq;
 using DAL.Workflow;
@@ -30,7 +30,7 @@ namespace API.Workflow.Controllers
         }
 
         //SearchIntroductionletterRequest
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SearchIntroductionletterRequest")]
         public async Task<IActionResult> SearchIntroductionletterRequest([FromBody] RequestSearchDto search)
@@ -46,7 +46,7 @@ namespace API.Workflow.Controllers
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("GetDetails/{id}")]
         //GetDetails
@@ -63,7 +63,7 @@ namespace API.Workflow.Controllers
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         // GetWithOutSigById
         [Route("GetWithOutSigById/{id}")]
@@ -95,7 +95,7 @@ namespace API.Workflow.Controllers
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, WfIntroductionletterRequestSaveDto value)
         {
@@ -123,7 +123,7 @@ namespace API.Workflow.Controllers
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] WfIntroductionletterRequestSaveDto value)
         {
@@ -151,7 +151,7 @@ namespace API.Workflow.Controllers
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
@@ -171,7 +171,7 @@ namespace API.Workflow.Controllers
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("SendEmailAfterApprovingRequest")]
         public async Task<IActionResult> SendEmailAfterApprovingRequest(int id)

@@ -4,10 +4,8 @@ using System;
 using DALTATO.Integration;
 using Microsoft.Extensions.Configuration;
 using DAL.Workflow;
-using BLL.Workflow._IAppServices.Common;
 using DALTATO.ExtensionMethods.Paging;
 using Models.Workflow;
-using Models.Workflow.LvManagment.Dto;
 using SharedKernel.Global.Filters;
 using System.Linq;
 

@@ -10,8 +10,8 @@ using DAL.Workflow.ApplicationContext;
 using DAL.Workflow.Entities;
 using DAL.Workflow.IRepositories;
 using DAL.Workflow.Models;
-using SST.Dapper;
-using SST.ExtensionMethods;
+using DALTATO.Dapper;
+using DALTATO.ExtensionMethods;
 
 namespace DAL.Workflow.Repositories
 {

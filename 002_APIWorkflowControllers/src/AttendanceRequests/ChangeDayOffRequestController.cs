@@ -6,7 +6,7 @@ using Microsoft.Extensions.Configuration;
 using Models.Workflow;
 using Models.Workflow.AdministrativeRequests.Dto;
 using SharedKernel.Global.Filters;
-using SST.Integration;
+using DALTATO.Integration;
 using System;
 using System.Net;
 using System.Threading.Tasks;
@@ -29,7 +29,7 @@ namespace API.Workflow.Controllers.AttendanceRequests
             return GetOk(1);
         }
         #region CRUD
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SearchChangeDayOffRequest")]
         public async Task<IActionResult> SearchChangeDayOffRequest([FromBody] RequestSearchDto search)
@@ -45,7 +45,7 @@ namespace API.Workflow.Controllers.AttendanceRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("GetDetails/{id}")]
         public async Task<IActionResult> GetDetails(long id)
@@ -61,7 +61,7 @@ namespace API.Workflow.Controllers.AttendanceRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(long id)
         {
@@ -77,7 +77,7 @@ namespace API.Workflow.Controllers.AttendanceRequests
         }
 
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, ChangeDayoffRequestDto value)
         {
@@ -97,7 +97,7 @@ namespace API.Workflow.Controllers.AttendanceRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] ChangeDayoffRequestDto value)
         {
@@ -116,7 +116,7 @@ namespace API.Workflow.Controllers.AttendanceRequests
                 return await GetProblem(ex);
             }
         }
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(long id)
         {
@@ -133,7 +133,7 @@ namespace API.Workflow.Controllers.AttendanceRequests
         }
         #endregion CRUD
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("CancelRequest")]
         public async Task<IActionResult> CancelRequest(long id)

@@ -6,7 +6,7 @@ using Microsoft.Extensions.Configuration;
 using Models.Workflow;
 using Models.Workflow.AdministrativeRequests.Dto;
 using SharedKernel.Global.Filters;
-using SST.Integration;
+using DALTATO.Integration;
 using System;
 using System.Net;
 using System.Threading.Tasks;
@@ -22,7 +22,7 @@ namespace API.Workflow.Controllers.AttendanceRequests
             this.appService = appService;
         }
         #region Request
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("GetSignatureById/{id}")]
         public async Task<IActionResult> GetSignatureById(int id)
@@ -37,7 +37,7 @@ namespace API.Workflow.Controllers.AttendanceRequests
                 return await GetProblem(ex);
             }
         }
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("GetChangeDayOffRequestSignature/{id}")]
         public async Task<IActionResult> GetChangeDayOffRequestSignature(int id)
@@ -52,7 +52,7 @@ namespace API.Workflow.Controllers.AttendanceRequests
                 return await GetProblem(ex);
             }
         }
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("GetRequestSignaturesByUser")]
         public async Task<IActionResult> GetRequestSignaturesByUser([FromBody] RequestSearchDto search)
@@ -86,7 +86,7 @@ namespace API.Workflow.Controllers.AttendanceRequests
         }
         #endregion Request
         #region Signature
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SaveSignature")]
         public async Task<IActionResult> SaveSignature([FromBody] ChangeDayoffRequestSignatureDto value)

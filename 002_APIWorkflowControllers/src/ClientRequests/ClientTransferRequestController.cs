@@ -5,7 +5,7 @@ using Microsoft.Extensions.Configuration;
 using Models.Workflow;
 using Models.Workflow.ClientRequests;
 using SharedKernel.Global.Filters;
-using SST.Integration;
+using DALTATO.Integration;
 using System;
 using System.Net;
 using System.Threading.Tasks;
@@ -26,7 +26,7 @@ namespace API.Workflow.Controllers.ClientRequests
             return GetOk(1);
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SearchClientTransferRequest")]
         public async Task<IActionResult> SearchClientTransferRequest([FromBody] RequestSearchDto search)
@@ -42,7 +42,7 @@ namespace API.Workflow.Controllers.ClientRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("GetDetails/{id}")]
         public async Task<IActionResult> GetDetails(int id)
@@ -58,7 +58,7 @@ namespace API.Workflow.Controllers.ClientRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("GetWithOutSigById/{id}")]
         public async Task<IActionResult> GetWithOutSigById(int id)
@@ -74,7 +74,7 @@ namespace API.Workflow.Controllers.ClientRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -89,7 +89,7 @@ namespace API.Workflow.Controllers.ClientRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, WfClientMasterRequestDto value)
         {
@@ -110,7 +110,7 @@ namespace API.Workflow.Controllers.ClientRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] WfClientMasterRequestDto value)
         {
@@ -130,7 +130,7 @@ namespace API.Workflow.Controllers.ClientRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {

@@ -9,8 +9,8 @@ namespace API.Workflow.Controllers.RecruitRequests
     using Models.Workflow;
     using Models.Workflow.RecruitRequests.Dto;
     using SharedKernel.Global.Filters;
-    using SST.Integration;
-    using SST.ExtensionMethods.Paging;
+    using DALTATO.Integration;
+    using DALTATO.ExtensionMethods.Paging;
     using System;
     using System.Collections.Generic;
     using System.Threading.Tasks;
@@ -29,7 +29,7 @@ namespace API.Workflow.Controllers.RecruitRequests
         }
         #region Public Methods
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SearchHireCandidateRequest")]
         public async Task<IActionResult> SearchHireCandidateRequest([FromBody] RequestSearchDto search)
@@ -45,7 +45,7 @@ namespace API.Workflow.Controllers.RecruitRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("GetDetails/{id}")]
         public async Task<IActionResult> GetDetails(int id)
@@ -91,7 +91,7 @@ namespace API.Workflow.Controllers.RecruitRequests
         }
 
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, WfMasterRequestDto value)
         {
@@ -115,7 +115,7 @@ namespace API.Workflow.Controllers.RecruitRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] WfMasterRequestDto value)
         {
@@ -137,7 +137,7 @@ namespace API.Workflow.Controllers.RecruitRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {

@@ -9,8 +9,8 @@ namespace API.Workflow.Controllers.RecruitRequests
     using Models.Workflow;
     using Models.Workflow.RecruitRequests.Dto;
     using SharedKernel.Global.Filters;
-    using SST.Integration;
-    using SST.ExtensionMethods.Paging;
+    using DALTATO.Integration;
+    using DALTATO.ExtensionMethods.Paging;
     using System;
     using System.Threading.Tasks;
     using System.Net;

@@ -9,8 +9,8 @@ namespace API.Workflow.Controllers.RecruitRequests
     using Models.Workflow;
     using Models.Workflow.RecruitRequests.Dto;
     using SharedKernel.Global.Filters;
-    using SST.Integration;
-    using SST.ExtensionMethods.Paging;
+    using DALTATO.Integration;
+    using DALTATO.ExtensionMethods.Paging;
     using System;
     using System.Threading.Tasks;
 
@@ -36,7 +36,7 @@ namespace API.Workflow.Controllers.RecruitRequests
             return GetOk(1);
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("GetManpowerBudgetRequestSearch")]
         public async Task<IActionResult> GetManpowerBudgetRequestSearch([FromBody] RequestSearchDto search)
@@ -52,7 +52,7 @@ namespace API.Workflow.Controllers.RecruitRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("GetDetails/{id}")]
         public async Task<IActionResult> GetDetails(int id)
@@ -68,7 +68,7 @@ namespace API.Workflow.Controllers.RecruitRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("GetWithOutSigById/{id}")]
         public async Task<IActionResult> GetWithOutSigById(int id)
@@ -98,7 +98,7 @@ namespace API.Workflow.Controllers.RecruitRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, WfManpowerBudgetRequestSaveDto value)
         {
@@ -123,7 +123,7 @@ namespace API.Workflow.Controllers.RecruitRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] WfManpowerBudgetRequestSaveDto value)
         {
@@ -146,7 +146,7 @@ namespace API.Workflow.Controllers.RecruitRequests
             }
         }
 
-        [SSTAuthorizationAction]
+        [DALTATOAuthorizationAction]
         [HttpDelete("{id}")]
         public async Task<IActionResult> Delete(int id)
         {
