@@ -12,6 +12,10 @@ namespace DAL.Workflow.ApplicationContext
         }
 
         public DbSet<AuditLog> AuditLogs { get; set; }
+        public DbSet<Employee> Employees { get; set; }
+        public DbSet<WfRequestStatus> WfRequestStatuses { get; set; }
+        public DbSet<WfTrack> WfTracks { get; set; }
+        public DbSet<WfTrackLevel> WfTrackLevels { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
