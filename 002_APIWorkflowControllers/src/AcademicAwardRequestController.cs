@@ -1,5 +1,4 @@
 using BLL.Workflow._IAppServices.Academic;
-using DAL.Workflow.WorkflowGlobal.Academic.Employment;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;

@@ -15,7 +15,6 @@ using Microsoft.Extensions.Configuration;
 using DALTATO.ExtensionMethods.Paging;
 using Microsoft.Extensions.Localization;
 using DALTATO.Integration;
-using API.Workflow.Resources;
 
 namespace API.Workflow.Controllers
 {

@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using SharedKernel.Global.Filters;
 
 using Models.Workflow;
-using Models.Workflow.Lookups;
 
 using GlobalIntegration = DALTATO.Integration.IntegrationManager;
 

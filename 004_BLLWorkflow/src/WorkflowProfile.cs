@@ -1,5 +1,6 @@
 using AutoMapper;
 using DAL.Workflow.Entities;
+using DAL.Workflow.WorkflowGlobal;
 using Models.Workflow;
 using System.Linq;
 
@@ -7,14 +8,32 @@ namespace BLL.Workflow
 {
     /// <summary>
     /// Maps every entity both ways to the DTO named after it (entity X, DTO XDto); a DTO member
-    /// left null does not overwrite the entity's value.
+    /// left null does not overwrite the entity's value. Maps that need more are written out first.
     /// </summary>
     public class WorkflowProfile : Profile
     {
         public WorkflowProfile()
         {
+            CreateMap<WfMasterRequest, WfMasterRequestDto>()
+                .ForMember(d => d.EmployeeName, o => o.MapFrom(s => s.EmployeeCodeNavigation.Name))
+                .ForMember(d => d.EmployeeArabicName, o => o.MapFrom(s => s.EmployeeCodeNavigation.ArabicName))
+                .ForMember(d => d.StatusName, o => o.MapFrom(s => s.WfRequestStatus.Name))
+                .ForMember(d => d.StatusArabicName, o => o.MapFrom(s => s.WfRequestStatus.ArabicName))
+                .ForMember(d => d.RequestTypeName, o => o.MapFrom(s => ((RequestTypeCode)s.RequestTypeCode).ToString()));
+            CreateMap<WfMasterRequestDto, WfMasterRequest>()
+                .ForMember(d => d.MasterRequestCode, o => o.Ignore())
+                .ForMember(d => d.RequestTypeCode, o => o.Ignore())
+                .ForMember(d => d.WfRequestStatusCode, o => o.Ignore())
+                .ForMember(d => d.Canceled, o => o.Ignore())
+                .ForMember(d => d.WfMasterRequestSignatures, o => o.Ignore())
+                .ForAllMembers(o => o.Condition((src, dest, member) => member != null));
+            CreateMap<WfMasterRequestSignature, WfMasterRequestSignatureDto>()
+                .ForMember(d => d.UserName, o => o.MapFrom(s => s.UserCodeNavigation.Name))
+                .ForMember(d => d.UserArabicName, o => o.MapFrom(s => s.UserCodeNavigation.ArabicName));
+            var explicitMaps = new[] { typeof(WfMasterRequest), typeof(WfMasterRequestSignature) };
+
             var dtoTypes = typeof(AuditDto).Assembly.GetTypes().ToDictionary(t => t.FullName.Split('.').Last());
-            foreach (var entityType in typeof(AuditLog).Assembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract && t.Namespace != null && t.Namespace.StartsWith("DAL.Workflow.Entities")))
+            foreach (var entityType in typeof(AuditLog).Assembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract && t.Namespace != null && t.Namespace.StartsWith("DAL.Workflow.Entities") && !explicitMaps.Contains(t)))
             {
                 if (!dtoTypes.TryGetValue(entityType.Name + "Dto", out var dtoType))
                     continue;

@@ -14,9 +14,9 @@ namespace Models.Workflow
             CreateAllAuditColumn, ModifyAllAuditColumn
         }
 
-        public int? CreatedBy { get; set; }
+        public long? CreatedBy { get; set; }
         public DateTime? CreatedDate { get; set; }
-        public int? ModifiedBy { get; set; }
+        public long? ModifiedBy { get; set; }
         public DateTime? ModifiedDate { get; set; }
 
         public static CreateModifyDto CreateFactory(long actionBy, DateTime actionDate, FillOptions options = FillOptions.Create)
@@ -26,12 +26,12 @@ namespace Models.Workflow
             var audit = new CreateModifyDto();
             if (all || !modify)
             {
-                audit.CreatedBy = (int)actionBy;
+                audit.CreatedBy = actionBy;
                 audit.CreatedDate = actionDate;
             }
             if (all || modify)
             {
-                audit.ModifiedBy = (int)actionBy;
+                audit.ModifiedBy = actionBy;
                 audit.ModifiedDate = actionDate;
             }
             return audit;
@@ -43,9 +43,9 @@ namespace Models.Workflow
     {
         private CreateModifyDto _audit;
 
-        public int? CreatedBy { get; set; }
+        public long? CreatedBy { get; set; }
         public DateTime? CreatedDate { get; set; }
-        public int? ModifiedBy { get; set; }
+        public long? ModifiedBy { get; set; }
         public DateTime? ModifiedDate { get; set; }
 
         /// <summary>Setting the stamp copies its filled columns onto the DTO.</summary>

@@ -1,0 +1,118 @@
+using AutoMapper;
+using DAL.Workflow.ApplicationContext;
+using DAL.Workflow.Entities;
+using DAL.Workflow.WorkflowGlobal;
+using DALTATO.ExtensionMethods;
+using DALTATO.ExtensionMethods.Paging;
+using DALTATO.Integration;
+using Microsoft.EntityFrameworkCore;
+using Models.Workflow;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace BLL.Workflow.AppServices
+{
+    /// <summary>
+    /// The life of a master request of one kind: save with its track's signatures, edit, remove,
+    /// cancel, the three reads and the search.
+    /// </summary>
+    public abstract class MasterRequestAppService : WorkflowAppService
+    {
+        #region Constructor
+        protected MasterRequestAppService(WorkflowContext context, IMapper mapper, IIntegrationManagerForCore integrationManager)
+            : base(context, mapper, integrationManager)
+        {
+        }
+        #endregion Constructor
+
+        protected abstract RequestTypeCode RequestType { get; }
+
+        protected IQueryable<WfMasterRequest> Requests => _context.WfMasterRequests.Where(p => p.RequestTypeCode == (int)RequestType);
+
+        protected WfMasterRequest Find(int id)
+        {
+            return Requests.Include(p => p.WfMasterRequestSignatures).FirstOrDefault(p => p.MasterRequestCode == id)
+                ?? throw new KeyNotFoundException($"No {RequestType} request has the code {id}.");
+        }
+
+        /// <summary>Saves a new request, pending, with its track's waiting signatures; fills the DTO's code and answers the first approvers.</summary>
+        protected List<EmployeeDto> AddRequest(WfMasterRequestDto value)
+        {
+            var entity = _mapper.Map<WfMasterRequest>(value);
+            entity.RequestTypeCode = (int)RequestType;
+            entity.RequestDate ??= DateTime.Now;
+            entity.WfRequestStatusCode = (int)WfRequestStatusCode.Pending;
+            entity.TrackCode = ChooseTrack(value.TrackCode, RequestType);
+            entity.WfMasterRequestSignatures = CreateSignatures<WfMasterRequestSignature>(entity.TrackCode.Value, entity.EmployeeCode);
+            _context.WfMasterRequests.Add(entity);
+            _context.SaveChanges(LogData, "Add", entity);
+            value.MasterRequestCode = entity.MasterRequestCode;
+            return NotifyApprovers(entity.WfMasterRequestSignatures, $"{RequestType} request {entity.MasterRequestCode} waits for your signature");
+        }
+
+        /// <summary>Updates the stored request from the DTO and answers the approvers of its current level.</summary>
+        protected List<EmployeeDto> EditRequest(WfMasterRequestDto value)
+        {
+            var entity = Find(value.MasterRequestCode.GetValueOrDefault());
+            _mapper.Map(value, entity);
+            _context.SaveChanges(LogData, "Edit", entity);
+            return NotifyApprovers(entity.WfMasterRequestSignatures, $"{RequestType} request {entity.MasterRequestCode} waits for your signature");
+        }
+
+        /// <summary>Deletes the request with its signatures (and its detail row, by cascade).</summary>
+        protected void RemoveRequest(int id)
+        {
+            var entity = Find(id);
+            _context.WfMasterRequests.Remove(entity);
+            _context.SaveChanges(LogData, "Remove", entity);
+        }
+
+        protected void CancelRequest(int id)
+        {
+            var entity = Find(id);
+            entity.Canceled = true;
+            entity.WfRequestStatusCode = (int)WfRequestStatusCode.Canceled;
+            _context.SaveChanges(LogData, "Cancel", entity);
+        }
+
+        protected TDto GetDto<TDto>(int id) where TDto : WfMasterRequestDto
+        {
+            return _mapper.Map<TDto>(Requests.FirstOrDefault(p => p.MasterRequestCode == id));
+        }
+
+        /// <summary>The request with its names and, when asked, its signatures in level order with the signers' names.</summary>
+        protected TDto GetNamedDto<TDto>(int id, bool withSignatures) where TDto : WfMasterRequestDto
+        {
+            var query = Named(Requests);
+            if (withSignatures)
+                query = query.Include(p => p.WfMasterRequestSignatures.OrderBy(s => s.LevelNo)).ThenInclude(p => p.UserCodeNavigation);
+            return _mapper.Map<TDto>(query.FirstOrDefault(p => p.MasterRequestCode == id));
+        }
+
+        /// <summary>The kind's requests matching the search (and the sub-type when given), newest first, one page.</summary>
+        protected PagingResult<WfMasterRequestDto> Search(RequestSearchDto search, int? requestSubTypeCode)
+        {
+            var rows = Named(Filter(Requests, search))
+                .WhereIf(requestSubTypeCode.HasValue, p => p.RequestSubTypeCode == requestSubTypeCode)
+                .OrderByDescending(p => p.RequestDate).ThenByDescending(p => p.MasterRequestCode).ToList();
+            return PagingResult<WfMasterRequestDto>.Create(_mapper.Map<List<WfMasterRequestDto>>(rows), search.PageNumber, search.PageSize);
+        }
+
+        protected static IQueryable<WfMasterRequest> Filter(IQueryable<WfMasterRequest> requests, RequestSearchDto search)
+        {
+            var userCode = (int?)search.SrchUserId;
+            return requests
+                .WhereIf(search.EmployeeCode.HasValue, p => p.EmployeeCode == search.EmployeeCode)
+                .WhereIf(search.WfRequestStatusCode.HasValue, p => p.WfRequestStatusCode == search.WfRequestStatusCode)
+                .WhereIf(search.DateFrom.HasValue, p => p.RequestDate >= search.DateFrom)
+                .WhereIf(search.DateTo.HasValue, p => p.RequestDate <= search.DateTo)
+                .WhereIf(userCode.HasValue, p => p.EmployeeCode == userCode || p.CreatedBy == userCode);
+        }
+
+        private static IQueryable<WfMasterRequest> Named(IQueryable<WfMasterRequest> requests)
+        {
+            return requests.Include(p => p.EmployeeCodeNavigation).Include(p => p.WfRequestStatus);
+        }
+    }
+}

@@ -1,0 +1,111 @@
+using AutoMapper;
+using DAL.Workflow;
+using DAL.Workflow.ApplicationContext;
+using DAL.Workflow.Entities;
+using DAL.Workflow.WorkflowGlobal;
+using DALTATO.Integration;
+using Models.Workflow;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace BLL.Workflow.AppServices
+{
+    /// <summary>
+    /// The signing rules every kind of request shares: its track, its waiting signatures, the
+    /// current level, the signature of the caller and the people to notify.
+    /// </summary>
+    public abstract class WorkflowAppService
+    {
+        #region Fields
+        protected readonly WorkflowContext _context;
+        protected readonly IMapper _mapper;
+        protected readonly IIntegrationManagerForCore _integrationManager;
+        #endregion Fields
+
+        #region Constructor
+        protected WorkflowAppService(WorkflowContext context, IMapper mapper, IIntegrationManagerForCore integrationManager)
+        {
+            _context = context;
+            _mapper = mapper;
+            _integrationManager = integrationManager;
+        }
+        #endregion Constructor
+
+        public LogData LogData { get; set; }
+        public SendMailData SendMailData { get; set; }
+
+        /// <summary>The track the request names, else the track of its type, else the default track.</summary>
+        protected int ChooseTrack(int? trackCode, RequestTypeCode requestType)
+        {
+            return trackCode
+                ?? _context.WfTracks.Where(p => p.RequestTypeCode == (int)requestType).Select(p => (int?)p.TrackCode).FirstOrDefault()
+                ?? _context.WfTracks.Where(p => p.RequestTypeCode == null).Select(p => p.TrackCode).First();
+        }
+
+        /// <summary>
+        /// One waiting signature per approver of each level of the track, in level order; a level
+        /// one of whose approvers is the request's own employee is skipped.
+        /// </summary>
+        protected List<TSignature> CreateSignatures<TSignature>(int trackCode, int employeeCode) where TSignature : IWfSignature, new()
+        {
+            return _context.WfTrackLevels.Where(p => p.TrackCode == trackCode).ToList()
+                .GroupBy(p => p.LevelNo).Where(level => level.All(p => p.UserCode != employeeCode)).OrderBy(level => level.Key)
+                .SelectMany(level => level.Select(p => new TSignature { LevelNo = p.LevelNo, UserCode = p.UserCode, SignatureStatus = (int)SignatureStatus.Waiting }))
+                .ToList();
+        }
+
+        /// <summary>The lowest level none of whose signatures is given yet; null when every level is signed.</summary>
+        protected static int? CurrentLevel(IEnumerable<IWfSignature> signatures)
+        {
+            var signedLevels = signatures.Where(p => p.SignatureStatus != (int)SignatureStatus.Waiting).Select(p => p.LevelNo).ToHashSet();
+            return signatures.Where(p => !signedLevels.Contains(p.LevelNo)).Min(p => (int?)p.LevelNo);
+        }
+
+        /// <summary>The approvers of the current level; they are mailed when SendMailData.IsSendMail is set.</summary>
+        protected List<EmployeeDto> NotifyApprovers(IEnumerable<IWfSignature> signatures, string subject)
+        {
+            var level = CurrentLevel(signatures);
+            var codes = signatures.Where(p => p.LevelNo == level).Select(p => p.UserCode).ToList();
+            var approvers = _mapper.Map<List<EmployeeDto>>(_context.Employees.Where(p => codes.Contains(p.EmployeeCode)).OrderBy(p => p.EmployeeCode).ToList());
+            Notify(approvers, subject);
+            return approvers;
+        }
+
+        /// <summary>Mails the people when SendMailData.IsSendMail is set.</summary>
+        protected void Notify(List<EmployeeDto> people, string subject)
+        {
+            var addresses = people.Where(p => !string.IsNullOrEmpty(p.Email)).Select(p => p.Email).ToList();
+            if (SendMailData != null && SendMailData.IsSendMail && addresses.Count > 0)
+                _integrationManager.SendMail(addresses, subject, subject);
+        }
+
+        /// <summary>
+        /// Gives the caller's waiting signature of the current level (approve or reject, with notes
+        /// and date). A rejection rejects the request, the last approval approves it; otherwise the
+        /// next level's approvers are answered and notified. The caller saves the changes.
+        /// </summary>
+        protected List<EmployeeDto> Sign(IWfRequest request, IEnumerable<IWfSignature> signatures, long userCode, int signatureStatus, string notes, DateTime? signatureDate, string subject)
+        {
+            if (signatureStatus != (int)SignatureStatus.Approved && signatureStatus != (int)SignatureStatus.Rejected)
+                throw new ArgumentException("A signature approves (1) or rejects (2) the request.");
+            var list = signatures.ToList();
+            var level = CurrentLevel(list);
+            var signature = request.WfRequestStatusCode != (int)WfRequestStatusCode.Pending ? null
+                : list.FirstOrDefault(p => p.LevelNo == level && p.UserCode == userCode);
+            if (signature == null)
+                throw new InvalidOperationException($"User {userCode} has no signature to give now on this request.");
+
+            signature.SignatureStatus = signatureStatus;
+            signature.Notes = notes;
+            signature.SignatureDate = signatureDate ?? DateTime.Now;
+            if (signatureStatus == (int)SignatureStatus.Rejected)
+                request.WfRequestStatusCode = (int)WfRequestStatusCode.Rejected;
+            else if (CurrentLevel(list) == null)
+                request.WfRequestStatusCode = (int)WfRequestStatusCode.Approved;
+            else
+                return NotifyApprovers(list, subject);
+            return new List<EmployeeDto>();
+        }
+    }
+}
