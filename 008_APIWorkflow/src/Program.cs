@@ -1,4 +1,5 @@
 using BLL.Workflow;
+using DAL.Workflow;
 using DAL.Workflow.ApplicationContext;
 using DALTATO.Integration;
 using Microsoft.AspNetCore.Builder;
@@ -28,7 +29,9 @@ var app = builder.Build();
 using (var scope = app.Services.CreateScope())
 {
     scope.ServiceProvider.GetRequiredService<WorkflowContext>().Database.EnsureCreated();
+    scope.ServiceProvider.GetRequiredService<WorkflowContext>().CreateProcedureViews();
 }
+ConnectionManager.Setup(app.Configuration.GetConnectionString("WorkflowConnection"));
 
 app.MapControllers();
 app.Run();

@@ -6,7 +6,6 @@ using DAL.Workflow.ApplicationContext;
 using DAL.Workflow.Entities.AttendanceRequests;
 using DAL.Workflow.IRepositories.AttendanceRequests;
 using DAL.Workflow.Entities;
-using Logging;
 
 namespace DAL.Workflow.Repositories.AttendanceRequests
 {
@@ -18,6 +17,12 @@ namespace DAL.Workflow.Repositories.AttendanceRequests
     public class CombinedVacationRequestRepo : ICombinedVacationRequestRepo
     {
         protected WorkflowContext _context;
+
+        public CombinedVacationRequestRepo(WorkflowContext context)
+        {
+            _context = context;
+        }
+
         public VacationRequest GetWithOutSigById(long id)
         {
             return _context.VacationRequests

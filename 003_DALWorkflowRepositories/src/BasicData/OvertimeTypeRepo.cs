@@ -395,7 +395,7 @@ namespace DAL.Workflow.Repositories.BasicData
             if (OvertimeTypeEvening2 != null && OvertimeTypeEvening2.FromTime <= timeTo && OvertimeTypeEvening2.ToTime >= timeTo)
             {
                 eveningBefore = true;
-                timeEvening = OvertimeTypeEvening2.ToTime - timeTo;
+                timeEvening = timeTo - OvertimeTypeEvening2.FromTime;
                 valueEvening2 = timeEvening.Value.TotalMinutes * OvertimeTypeEvening2.Factor;
             }
             else if (OvertimeTypeEvening2 != null && OvertimeTypeEvening2.FromTime <= timeFrom && OvertimeTypeEvening2.ToTime >= timeFrom)

@@ -14,7 +14,8 @@ namespace DAL.Workflow.ApplicationContext
                 new Employee { EmployeeCode = 1, Name = "Ahmed Hassan", ArabicName = "أحمد حسن", Email = "ahmed@localhost", Active = 1, HrstatusCode = 1, LocationCode = 1, DivisionCode = "D1", DepartmentCode = "DP1", SectionCode = "S1", PositionCode = "P1", LevelCode = 1, GeneralTypeCode = 1 },
                 new Employee { EmployeeCode = 2, Name = "Mona Ali", ArabicName = "منى علي", Email = "mona@localhost", Active = 1, HrstatusCode = 1, LocationCode = 1, DivisionCode = "D1", DepartmentCode = "DP1", SectionCode = "S1", PositionCode = "P2", LevelCode = 2, GeneralTypeCode = 1 },
                 new Employee { EmployeeCode = 3, Name = "Omar Farouk", ArabicName = "عمر فاروق", Email = "omar@localhost", Active = 1, HrstatusCode = 1, LocationCode = 1, DivisionCode = "D1", DepartmentCode = "DP2", SectionCode = "S2", PositionCode = "P3", LevelCode = 3, GeneralTypeCode = 1 },
-                new Employee { EmployeeCode = 4, Name = "Sara Nabil", ArabicName = "سارة نبيل", Email = "sara@localhost", Active = 0, HrstatusCode = 2, LocationCode = 2, DivisionCode = "D2", DepartmentCode = "DP3", SectionCode = "S3", PositionCode = "P1", LevelCode = 1, GeneralTypeCode = 2 });
+                new Employee { EmployeeCode = 4, Name = "Sara Nabil", ArabicName = "سارة نبيل", Email = "sara@localhost", Active = 0, HrstatusCode = 2, LocationCode = 2, DivisionCode = "D2", DepartmentCode = "DP3", SectionCode = "S3", PositionCode = "P1", LevelCode = 1, GeneralTypeCode = 2 },
+                new Employee { EmployeeCode = 5, Name = "Khaled Samir", ArabicName = "خالد سمير", Email = "khaled@localhost", Active = 0, HrstatusCode = 1, LocationCode = 1, DivisionCode = "D1", DepartmentCode = "DP2", SectionCode = "S2", PositionCode = "P2", LevelCode = 2, GeneralTypeCode = 1 });
         }
     }
 
