@@ -75,9 +75,12 @@ namespace Models.Workflow
             }
         }
 
+        /// <summary>Stamps the modification columns, from the stamp's creation pair when it fills only that.</summary>
         public void SetEditAuditProperties(CreateModifyDto audit)
         {
-            Audit = audit;
+            _audit = audit;
+            ModifiedBy = audit.ModifiedBy ?? audit.CreatedBy;
+            ModifiedDate = audit.ModifiedDate ?? audit.CreatedDate;
         }
     }
 
