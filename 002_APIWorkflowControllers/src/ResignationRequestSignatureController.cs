@@ -11,7 +11,6 @@ using Models.Workflow;
 using Models.Workflow.AdministrativeRequests.Dto;
 using SharedKernel.Global.Filters;
 using DALTATO.ApiCoreBase;
-using DALTATO.ExtensionMethods.Misc;
 using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;
 

@@ -2,6 +2,7 @@ using AutoMapper;
 using DAL.Workflow.Entities;
 using DAL.Workflow.WorkflowGlobal;
 using Models.Workflow;
+using Models.Workflow.AdministrativeRequests.Dto;
 using System.Linq;
 
 namespace BLL.Workflow
@@ -40,6 +41,28 @@ namespace BLL.Workflow
                 CreateMap(entityType, dtoType);
                 CreateMap(dtoType, entityType).ForAllMembers(o => o.Condition((src, dest, member) => member != null));
             }
+
+            // Resignation and disclaimer requests (these replace the automatic maps of the same types).
+            CreateMap<ResignationRequest, ResignationRequestDto>()
+                .ForMember(d => d.EmployeeName, o => o.MapFrom(s => s.EmployeeCodeNavigation.Name))
+                .ForMember(d => d.EmployeeArabicName, o => o.MapFrom(s => s.EmployeeCodeNavigation.ArabicName))
+                .ForMember(d => d.StatusName, o => o.MapFrom(s => s.WfRequestStatus.Name))
+                .ForMember(d => d.StatusArabicName, o => o.MapFrom(s => s.WfRequestStatus.ArabicName));
+            CreateMap<ResignationRequestDto, ResignationRequest>()
+                .ForMember(d => d.ResignationRequestCode, o => o.Ignore())
+                .ForMember(d => d.WfRequestStatusCode, o => o.Ignore())
+                .ForMember(d => d.Canceled, o => o.Ignore())
+                .ForMember(d => d.ResignationRequestSignatures, o => o.Ignore())
+                .ForAllMembers(o => o.Condition((src, dest, member) => member != null));
+            CreateMap<ResignationRequestSignature, ResignationRequestSignatureDto>()
+                .ForMember(d => d.UserName, o => o.MapFrom(s => s.UserCodeNavigation.Name))
+                .ForMember(d => d.UserArabicName, o => o.MapFrom(s => s.UserCodeNavigation.ArabicName));
+            CreateMap<DisclaimerRequest, DisclaimerRequestDto>()
+                .ForMember(d => d.EmployeeName, o => o.MapFrom(s => s.EmployeeCodeNavigation.Name))
+                .ForMember(d => d.EmployeeArabicName, o => o.MapFrom(s => s.EmployeeCodeNavigation.ArabicName));
+            CreateMap<DisclaimerRequestSignature, DisclaimerSignatureDto>()
+                .ForMember(d => d.UserName, o => o.MapFrom(s => s.UserCodeNavigation.Name))
+                .ForMember(d => d.UserArabicName, o => o.MapFrom(s => s.UserCodeNavigation.ArabicName));
         }
     }
 }

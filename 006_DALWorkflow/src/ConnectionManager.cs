@@ -23,5 +23,6 @@ namespace DAL.Workflow
         public const string QueryGetConfigParameterValueByKey = "SELECT ParameterValue FROM ConfigParameters WHERE ParameterKey = '{0}'";
         public const string AttendDisplayResignationEmployee = "AttendDisplayResignationEmployee";
         public const string WFStartPeriodTransaction = "WFStartPeriodTransaction";
+        public const string WFYearlyVacationDays = "WFYearlyVacationDays";
     }
 }

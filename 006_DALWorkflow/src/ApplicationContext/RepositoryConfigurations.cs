@@ -23,6 +23,7 @@ namespace DAL.Workflow.ApplicationContext
             builder.HasData(
                 new ConfigParameter { ParameterKey = ConfigParametersKeys.AttendDisplayResignationEmployee, ParameterValue = "false" },
                 new ConfigParameter { ParameterKey = ConfigParametersKeys.WFStartPeriodTransaction, ParameterValue = "1" });
+            builder.HasData(new ConfigParameter { ParameterKey = ConfigParametersKeys.WFYearlyVacationDays, ParameterValue = "21" });
         }
     }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace DAL.Workflow.Entities.AttendanceRequests
@@ -17,6 +18,8 @@ namespace DAL.Workflow.Entities.AttendanceRequests
         public int? MainType { get; set; }
         public long? CancelRequestNumber { get; set; }
         public bool Canceled { get; set; }
+        public DateTime? FromDate { get; set; }
+        public double NumberOfDays { get; set; }
 
         public Employee EmployeeCodeNavigation { get; set; }
         public Employee CreatedByNavigation { get; set; }

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+
+namespace DAL.Workflow.Entities
+{
+    public class ResignationRequest : AuditEntity, IWfRequest
+    {
+        public int ResignationRequestCode { get; set; }
+        public int EmployeeCode { get; set; }
+        public DateTime? RequestDate { get; set; }
+        public DateTime? LastWorkingDate { get; set; }
+        public int? TrackCode { get; set; }
+        public int WfRequestStatusCode { get; set; }
+        public string Notes { get; set; }
+        public bool Canceled { get; set; }
+
+        public Employee EmployeeCodeNavigation { get; set; }
+        public WfRequestStatus WfRequestStatus { get; set; }
+        public List<ResignationRequestSignature> ResignationRequestSignatures { get; set; } = new List<ResignationRequestSignature>();
+    }
+
+    public class ResignationRequestSignature : IWfSignature
+    {
+        public int ResignationRequestSignatureId { get; set; }
+        public int ResignationRequestCode { get; set; }
+        public int LevelNo { get; set; }
+        public int UserCode { get; set; }
+        public int SignatureStatus { get; set; }
+        public DateTime? SignatureDate { get; set; }
+        public string Notes { get; set; }
+
+        public Employee UserCodeNavigation { get; set; }
+    }
+
+    /// <summary>A clearance request; its rows come from outside this program.</summary>
+    public class DisclaimerRequest : IWfRequest
+    {
+        public int DisclaimerRequestCode { get; set; }
+        public int EmployeeCode { get; set; }
+        public DateTime? RequestDate { get; set; }
+        public int? TrackCode { get; set; }
+        public int WfRequestStatusCode { get; set; }
+        /// <summary>The employee's remaining vacation days, stored by GetVacDataForDisclaimer.</summary>
+        public double? VacationBalance { get; set; }
+
+        public Employee EmployeeCodeNavigation { get; set; }
+        public List<DisclaimerRequestSignature> DisclaimerRequestSignatures { get; set; } = new List<DisclaimerRequestSignature>();
+    }
+
+    public class DisclaimerRequestSignature : IWfSignature
+    {
+        public int DisclaimerRequestSignatureId { get; set; }
+        public int DisclaimerRequestCode { get; set; }
+        public int LevelNo { get; set; }
+        public int UserCode { get; set; }
+        public int SignatureStatus { get; set; }
+        public DateTime? SignatureDate { get; set; }
+        public string Notes { get; set; }
+
+        public Employee UserCodeNavigation { get; set; }
+    }
+}
