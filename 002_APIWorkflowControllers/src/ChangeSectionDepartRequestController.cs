@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
 using Models.Workflow;
 using Models.Workflow.AdministrativeRequests.Dto;
-using Models.Workflow.Lookup;
 using Newtonsoft.Json.Linq;
 using SharedKernel.Global.Filters;
 using DALTATO.ApiCoreBase;

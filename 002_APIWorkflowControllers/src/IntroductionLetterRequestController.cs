@@ -12,7 +12,6 @@ using Models.Workflow.AdministrativeRequests.Dto;
 using Newtonsoft.Json.Linq;
 using DAL.Workflow;
 using Models.Workflow.BasicData.Dto;
-using Models.Workflow.Lookup;
 using System.Net;
 using BLL.Workflow._IAppServices;
 using Microsoft.AspNetCore.Http;

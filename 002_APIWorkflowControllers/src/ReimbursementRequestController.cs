@@ -12,7 +12,6 @@ using Models.Workflow;
 using SharedKernel.Global.Filters;
 using Models.Workflow.AdministrativeRequests.Dto;
 using DALTATO.ApiCoreBase;
-using DALTATO.ExtensionMethods.Misc;
 using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using Microsoft.Extensions.Configuration;
 using Models.Workflow;
 using SharedKernel.Global.Filters;
 using DALTATO.ApiCoreBase;
-using DALTATO.ExtensionMethods.Misc;
 using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;
 using System.Collections.Generic;

@@ -2,6 +2,7 @@ using AutoMapper;
 using DAL.Workflow.Entities;
 using DAL.Workflow.WorkflowGlobal;
 using Models.Workflow;
+using Models.Workflow.AdministrativeRequests.Dto;
 using System.Linq;
 
 namespace BLL.Workflow
@@ -40,6 +41,10 @@ namespace BLL.Workflow
                 CreateMap(entityType, dtoType);
                 CreateMap(dtoType, entityType).ForAllMembers(o => o.Condition((src, dest, member) => member != null));
             }
+
+            // The administrative request reads that answer a DTO derived from the master request's.
+            foreach (var dtoType in new[] { typeof(WfPrintBusinessCardRequestSaveDto), typeof(WfReimbursementRequestSaveDto), typeof(WfIntroductionletterRequestSaveDto), typeof(WfEmployeeDelegationRequestDto) })
+                CreateMap(typeof(WfMasterRequest), dtoType).IncludeBase(typeof(WfMasterRequest), typeof(WfMasterRequestDto));
         }
     }
 }

@@ -1,0 +1,4 @@
+namespace Models.Workflow.ClientRequests
+{
+    public class WfClientMasterRequestDto : WfMasterRequestDto { }
+}
