@@ -63,6 +63,10 @@ namespace BLL.Workflow
             CreateMap<DisclaimerRequestSignature, DisclaimerSignatureDto>()
                 .ForMember(d => d.UserName, o => o.MapFrom(s => s.UserCodeNavigation.Name))
                 .ForMember(d => d.UserArabicName, o => o.MapFrom(s => s.UserCodeNavigation.ArabicName));
+
+            // The administrative request reads that answer a DTO derived from the master request's.
+            foreach (var dtoType in new[] { typeof(WfPrintBusinessCardRequestSaveDto), typeof(WfReimbursementRequestSaveDto), typeof(WfIntroductionletterRequestSaveDto), typeof(WfEmployeeDelegationRequestDto) })
+                CreateMap(typeof(WfMasterRequest), dtoType).IncludeBase(typeof(WfMasterRequest), typeof(WfMasterRequestDto));
         }
     }
 }
