@@ -1,4 +1,3 @@
-using API.Workflow.Controllers.ClientRequests;
 using BLL.Workflow._IAppServices.AttendanceRrequests;
 using DAL.Workflow;
 using Microsoft.AspNetCore.Mvc;
