@@ -1,7 +1,9 @@
 using AutoMapper;
 using DAL.Workflow.Entities;
+using DAL.Workflow.Entities.RecruitRequests;
 using DAL.Workflow.WorkflowGlobal;
 using Models.Workflow;
+using Models.Workflow.RecruitRequests.Dto;
 using System.Linq;
 
 namespace BLL.Workflow
@@ -40,6 +42,18 @@ namespace BLL.Workflow
                 CreateMap(entityType, dtoType);
                 CreateMap(dtoType, entityType).ForAllMembers(o => o.Condition((src, dest, member) => member != null));
             }
+
+            // Recruitment: the save DTOs read from the master row, their detail rows both ways, the grid rows.
+            foreach (var (saveDto, detail) in new[] { (typeof(WfAssignmentRequestSaveDto), null), (typeof(WfManpowerBudgetRequestSaveDto), typeof(WfManpowerBudgetRequest)),
+                (typeof(WfNewJobRequestSaveDto), typeof(WfNewJobRequest)), (typeof(WfRenewContractRequestSaveDto), typeof(WfRenewContractRequest)) })
+            {
+                CreateMap(typeof(WfMasterRequest), saveDto).IncludeBase(typeof(WfMasterRequest), typeof(WfMasterRequestDto));
+                if (detail != null)
+                    CreateMap(saveDto, detail).ReverseMap();
+            }
+            CreateMap<WfMasterRequestSignature, NewHireRequestSignatureDto>().IncludeBase<WfMasterRequestSignature, WfMasterRequestSignatureDto>();
+            CreateMap<WfMasterRequestDto, AssignmentRequestOutPutGridDto>();
+            CreateMap<CasualRequest, CasualRequestGridDto>();
         }
     }
 }

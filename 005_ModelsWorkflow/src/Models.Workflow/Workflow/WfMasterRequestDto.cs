@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Models.Workflow
 {
-    public class WfMasterRequestDto : AuditDto
+    public partial class WfMasterRequestDto : AuditDto
     {
         public int? MasterRequestCode { get; set; }
         public int? RequestTypeCode { get; set; }
