@@ -1,8 +1,10 @@
 using AutoMapper;
 using DAL.Workflow.Entities;
+using DAL.Workflow.Entities.RecruitRequests;
 using DAL.Workflow.WorkflowGlobal;
 using Models.Workflow;
 using Models.Workflow.AdministrativeRequests.Dto;
+using Models.Workflow.RecruitRequests.Dto;
 using System.Linq;
 
 namespace BLL.Workflow
@@ -67,6 +69,17 @@ namespace BLL.Workflow
             // The administrative request reads that answer a DTO derived from the master request's.
             foreach (var dtoType in new[] { typeof(WfPrintBusinessCardRequestSaveDto), typeof(WfReimbursementRequestSaveDto), typeof(WfIntroductionletterRequestSaveDto), typeof(WfEmployeeDelegationRequestDto) })
                 CreateMap(typeof(WfMasterRequest), dtoType).IncludeBase(typeof(WfMasterRequest), typeof(WfMasterRequestDto));
+            // Recruitment: the save DTOs read from the master row, their detail rows both ways, the grid rows.
+            foreach (var (saveDto, detail) in new[] { (typeof(WfAssignmentRequestSaveDto), null), (typeof(WfManpowerBudgetRequestSaveDto), typeof(WfManpowerBudgetRequest)),
+                (typeof(WfNewJobRequestSaveDto), typeof(WfNewJobRequest)), (typeof(WfRenewContractRequestSaveDto), typeof(WfRenewContractRequest)) })
+            {
+                CreateMap(typeof(WfMasterRequest), saveDto).IncludeBase(typeof(WfMasterRequest), typeof(WfMasterRequestDto));
+                if (detail != null)
+                    CreateMap(saveDto, detail).ReverseMap();
+            }
+            CreateMap<WfMasterRequestSignature, NewHireRequestSignatureDto>().IncludeBase<WfMasterRequestSignature, WfMasterRequestSignatureDto>();
+            CreateMap<WfMasterRequestDto, AssignmentRequestOutPutGridDto>();
+            CreateMap<CasualRequest, CasualRequestGridDto>();
         }
     }
 }
