@@ -17,23 +17,21 @@ namespace BLL.Workflow
     {
         public WorkflowProfile()
         {
+            // Navigations are read under the names the DTOs give them: EmployeeName from
+            // EmployeeCodeNavigation.Name, StatusName from WfRequestStatus.Name, UserName from
+            // UserCodeNavigation.Name.
+            ReplaceMemberName("EmployeeCodeNavigation", "Employee");
+            ReplaceMemberName("WfRequestStatus", "Status");
+            ReplaceMemberName("UserCodeNavigation", "User");
             CreateMap<WfMasterRequest, WfMasterRequestDto>()
-                .ForMember(d => d.EmployeeName, o => o.MapFrom(s => s.EmployeeCodeNavigation.Name))
-                .ForMember(d => d.EmployeeArabicName, o => o.MapFrom(s => s.EmployeeCodeNavigation.ArabicName))
-                .ForMember(d => d.StatusName, o => o.MapFrom(s => s.WfRequestStatus.Name))
-                .ForMember(d => d.StatusArabicName, o => o.MapFrom(s => s.WfRequestStatus.ArabicName))
                 .ForMember(d => d.RequestTypeName, o => o.MapFrom(s => ((RequestTypeCode)s.RequestTypeCode).ToString()));
             CreateMap<WfMasterRequestDto, WfMasterRequest>()
                 .ForMember(d => d.MasterRequestCode, o => o.Ignore())
                 .ForMember(d => d.RequestTypeCode, o => o.Ignore())
                 .ForMember(d => d.WfRequestStatusCode, o => o.Ignore())
                 .ForMember(d => d.Canceled, o => o.Ignore())
-                .ForMember(d => d.WfMasterRequestSignatures, o => o.Ignore())
-                .ForAllMembers(o => o.Condition((src, dest, member) => member != null));
-            CreateMap<WfMasterRequestSignature, WfMasterRequestSignatureDto>()
-                .ForMember(d => d.UserName, o => o.MapFrom(s => s.UserCodeNavigation.Name))
-                .ForMember(d => d.UserArabicName, o => o.MapFrom(s => s.UserCodeNavigation.ArabicName));
-            var explicitMaps = new[] { typeof(WfMasterRequest), typeof(WfMasterRequestSignature) };
+                .ForAllMembers(KeepWhenNull);
+            var explicitMaps = new[] { typeof(WfMasterRequest) };
 
             var dtoTypes = typeof(AuditDto).Assembly.GetTypes().ToDictionary(t => t.FullName.Split('.').Last());
             foreach (var entityType in typeof(AuditLog).Assembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract && t.Namespace != null && t.Namespace.StartsWith("DAL.Workflow.Entities") && !explicitMaps.Contains(t)))
@@ -41,30 +39,16 @@ namespace BLL.Workflow
                 if (!dtoTypes.TryGetValue(entityType.Name + "Dto", out var dtoType))
                     continue;
                 CreateMap(entityType, dtoType);
-                CreateMap(dtoType, entityType).ForAllMembers(o => o.Condition((src, dest, member) => member != null));
+                CreateMap(dtoType, entityType).ForAllMembers(KeepWhenNull);
             }
 
-            // Resignation and disclaimer requests (these replace the automatic maps of the same types).
-            CreateMap<ResignationRequest, ResignationRequestDto>()
-                .ForMember(d => d.EmployeeName, o => o.MapFrom(s => s.EmployeeCodeNavigation.Name))
-                .ForMember(d => d.EmployeeArabicName, o => o.MapFrom(s => s.EmployeeCodeNavigation.ArabicName))
-                .ForMember(d => d.StatusName, o => o.MapFrom(s => s.WfRequestStatus.Name))
-                .ForMember(d => d.StatusArabicName, o => o.MapFrom(s => s.WfRequestStatus.ArabicName));
+            // Resignation requests: a DTO does not overwrite the request's code, status or canceled flag.
             CreateMap<ResignationRequestDto, ResignationRequest>()
                 .ForMember(d => d.ResignationRequestCode, o => o.Ignore())
                 .ForMember(d => d.WfRequestStatusCode, o => o.Ignore())
                 .ForMember(d => d.Canceled, o => o.Ignore())
-                .ForMember(d => d.ResignationRequestSignatures, o => o.Ignore())
-                .ForAllMembers(o => o.Condition((src, dest, member) => member != null));
-            CreateMap<ResignationRequestSignature, ResignationRequestSignatureDto>()
-                .ForMember(d => d.UserName, o => o.MapFrom(s => s.UserCodeNavigation.Name))
-                .ForMember(d => d.UserArabicName, o => o.MapFrom(s => s.UserCodeNavigation.ArabicName));
-            CreateMap<DisclaimerRequest, DisclaimerRequestDto>()
-                .ForMember(d => d.EmployeeName, o => o.MapFrom(s => s.EmployeeCodeNavigation.Name))
-                .ForMember(d => d.EmployeeArabicName, o => o.MapFrom(s => s.EmployeeCodeNavigation.ArabicName));
-            CreateMap<DisclaimerRequestSignature, DisclaimerSignatureDto>()
-                .ForMember(d => d.UserName, o => o.MapFrom(s => s.UserCodeNavigation.Name))
-                .ForMember(d => d.UserArabicName, o => o.MapFrom(s => s.UserCodeNavigation.ArabicName));
+                .ForAllMembers(KeepWhenNull);
+            CreateMap<DisclaimerRequestSignature, DisclaimerSignatureDto>();
 
             // The administrative request reads that answer a DTO derived from the master request's.
             foreach (var dtoType in new[] { typeof(WfPrintBusinessCardRequestSaveDto), typeof(WfReimbursementRequestSaveDto), typeof(WfIntroductionletterRequestSaveDto), typeof(WfEmployeeDelegationRequestDto) })
@@ -80,6 +64,13 @@ namespace BLL.Workflow
             CreateMap<WfMasterRequestSignature, NewHireRequestSignatureDto>().IncludeBase<WfMasterRequestSignature, WfMasterRequestSignatureDto>();
             CreateMap<WfMasterRequestDto, AssignmentRequestOutPutGridDto>();
             CreateMap<CasualRequest, CasualRequestGridDto>();
+        }
+
+        /// <summary>A DTO member left null (a value, a list) keeps the entity's value.</summary>
+        private static void KeepWhenNull<TSource, TDestination>(IMemberConfigurationExpression<TSource, TDestination, object> member)
+        {
+            var name = member.DestinationMember.Name;
+            member.PreCondition((TSource src) => src.GetType().GetProperty(name)?.GetValue(src) != null);
         }
     }
 }
