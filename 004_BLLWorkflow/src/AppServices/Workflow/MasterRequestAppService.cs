@@ -7,7 +7,6 @@ using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;
 using Microsoft.EntityFrameworkCore;
 using Models.Workflow;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -41,10 +40,7 @@ namespace BLL.Workflow.AppServices
         {
             var entity = _mapper.Map<WfMasterRequest>(value);
             entity.RequestTypeCode = (int)RequestType;
-            entity.RequestDate ??= DateTime.Now;
-            entity.WfRequestStatusCode = (int)WfRequestStatusCode.Pending;
-            entity.TrackCode = ChooseTrack(value.TrackCode, RequestType);
-            entity.WfMasterRequestSignatures = CreateSignatures<WfMasterRequestSignature>(entity.TrackCode.Value, entity.EmployeeCode);
+            entity.WfMasterRequestSignatures = Start<WfMasterRequestSignature>(entity, RequestType, value.TrackCode);
             _context.WfMasterRequests.Add(entity);
             _context.SaveChanges(LogData, "Add", entity);
             value.MasterRequestCode = entity.MasterRequestCode;
@@ -63,17 +59,7 @@ namespace BLL.Workflow.AppServices
         /// <summary>Deletes the request with its signatures (and its detail row, by cascade).</summary>
         protected void RemoveRequest(int id)
         {
-            var entity = Find(id);
-            _context.WfMasterRequests.Remove(entity);
-            _context.SaveChanges(LogData, "Remove", entity);
-        }
-
-        protected void CancelRequest(int id)
-        {
-            var entity = Find(id);
-            entity.Canceled = true;
-            entity.WfRequestStatusCode = (int)WfRequestStatusCode.Canceled;
-            _context.SaveChanges(LogData, "Cancel", entity);
+            Remove(Find(id));
         }
 
         protected TDto GetDto<TDto>(int id) where TDto : WfMasterRequestDto
@@ -93,21 +79,7 @@ namespace BLL.Workflow.AppServices
         /// <summary>The kind's requests matching the search (and the sub-type when given), newest first, one page.</summary>
         protected PagingResult<WfMasterRequestDto> Search(RequestSearchDto search, int? requestSubTypeCode)
         {
-            var rows = Named(Filter(Requests, search))
-                .WhereIf(requestSubTypeCode.HasValue, p => p.RequestSubTypeCode == requestSubTypeCode)
-                .OrderByDescending(p => p.RequestDate).ThenByDescending(p => p.MasterRequestCode).ToList();
-            return PagingResult<WfMasterRequestDto>.Create(_mapper.Map<List<WfMasterRequestDto>>(rows), search.PageNumber, search.PageSize);
-        }
-
-        protected static IQueryable<WfMasterRequest> Filter(IQueryable<WfMasterRequest> requests, RequestSearchDto search)
-        {
-            var userCode = (int?)search.SrchUserId;
-            return requests
-                .WhereIf(search.EmployeeCode.HasValue, p => p.EmployeeCode == search.EmployeeCode)
-                .WhereIf(search.WfRequestStatusCode.HasValue, p => p.WfRequestStatusCode == search.WfRequestStatusCode)
-                .WhereIf(search.DateFrom.HasValue, p => p.RequestDate >= search.DateFrom)
-                .WhereIf(search.DateTo.HasValue, p => p.RequestDate <= search.DateTo)
-                .WhereIf(userCode.HasValue, p => p.EmployeeCode == userCode || p.CreatedBy == userCode);
+            return Page<WfMasterRequest, WfMasterRequestDto>(Named(Filter(Requests, search)).WhereIf(requestSubTypeCode.HasValue, p => p.RequestSubTypeCode == requestSubTypeCode).ToList(), search);
         }
 
         private static IQueryable<WfMasterRequest> Named(IQueryable<WfMasterRequest> requests)

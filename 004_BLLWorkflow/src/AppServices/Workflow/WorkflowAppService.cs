@@ -3,6 +3,8 @@ using DAL.Workflow;
 using DAL.Workflow.ApplicationContext;
 using DAL.Workflow.Entities;
 using DAL.Workflow.WorkflowGlobal;
+using DALTATO.ExtensionMethods;
+using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;
 using Models.Workflow;
 using System;
@@ -83,7 +85,7 @@ namespace BLL.Workflow.AppServices
         /// <summary>
         /// Gives the caller's waiting signature of the current level (approve or reject, with notes
         /// and date). A rejection rejects the request, the last approval approves it; otherwise the
-        /// next level's approvers are answered and notified. The caller saves the changes.
+        /// next level's approvers are answered and notified. The signature is saved and audited.
         /// </summary>
         protected List<EmployeeDto> Sign(IWfRequest request, IEnumerable<IWfSignature> signatures, long userCode, int signatureStatus, string notes, DateTime? signatureDate, string subject)
         {
@@ -103,9 +105,69 @@ namespace BLL.Workflow.AppServices
                 request.WfRequestStatusCode = (int)WfRequestStatusCode.Rejected;
             else if (CurrentLevel(list) == null)
                 request.WfRequestStatusCode = (int)WfRequestStatusCode.Approved;
-            else
-                return NotifyApprovers(list, subject);
-            return new List<EmployeeDto>();
+            _context.SaveChanges(LogData, "Sign", signature);
+            return request.WfRequestStatusCode == (int)WfRequestStatusCode.Pending ? NotifyApprovers(list, subject) : new List<EmployeeDto>();
         }
+
+        #region Requests of every kind
+        /// <summary>Readies a new request: dated, pending, on its track; answers its waiting signatures.</summary>
+        protected List<TSignature> Start<TSignature>(WfRequest request, RequestTypeCode requestType, int? trackCode) where TSignature : IWfSignature, new()
+        {
+            request.RequestDate ??= DateTime.Now;
+            request.WfRequestStatusCode = (int)WfRequestStatusCode.Pending;
+            request.Canceled = false;
+            request.TrackCode = ChooseTrack(trackCode, requestType);
+            return CreateSignatures<TSignature>(request.TrackCode.Value, request.EmployeeCode);
+        }
+
+        protected void Cancel(WfRequest request, long actionBy, DateTime actionDate)
+        {
+            request.Canceled = true;
+            request.WfRequestStatusCode = (int)WfRequestStatusCode.Canceled;
+            request.ModifiedBy = (int)actionBy;
+            request.ModifiedDate = actionDate;
+            _context.SaveChanges(LogData, "Cancel", request);
+        }
+
+        /// <summary>Deletes the request; its signatures and detail row go with it.</summary>
+        protected void Remove(object request)
+        {
+            _context.Remove(request);
+            _context.SaveChanges(LogData, "Remove", request);
+        }
+
+        /// <summary>The requests matching the search: employee, status, date range and SrchUserId (his own or created by him).</summary>
+        protected static IQueryable<TRequest> Filter<TRequest>(IQueryable<TRequest> requests, RequestSearchDto search) where TRequest : WfRequest
+        {
+            var userCode = (int?)search.SrchUserId;
+            return requests
+                .WhereIf(search.EmployeeCode.HasValue, p => p.EmployeeCode == search.EmployeeCode)
+                .WhereIf(search.WfRequestStatusCode.HasValue, p => p.WfRequestStatusCode == search.WfRequestStatusCode)
+                .WhereIf(search.DateFrom.HasValue, p => p.RequestDate >= search.DateFrom)
+                .WhereIf(search.DateTo.HasValue, p => p.RequestDate <= search.DateTo)
+                .WhereIf(userCode.HasValue, p => p.EmployeeCode == userCode || p.CreatedBy == userCode);
+        }
+
+        /// <summary>Newest first, one page.</summary>
+        protected PagingResult<TDto> Page<TRequest, TDto>(IEnumerable<TRequest> requests, RequestSearchDto search) where TRequest : class, IWfRequest
+        {
+            return PagingResult<TDto>.Create(_mapper.Map<List<TDto>>(requests.OrderByDescending(p => p.RequestDate).ToList()), search.PageNumber, search.PageSize);
+        }
+
+        /// <summary>The pending requests waiting at their current level for search.SrchUserId, newest first, one page.</summary>
+        protected PagingResult<TDto> WaitingFor<TRequest, TDto>(IQueryable<TRequest> requests, Func<TRequest, IEnumerable<IWfSignature>> signatures, RequestSearchDto search) where TRequest : class, IWfRequest
+        {
+            var rows = requests.Where(p => p.WfRequestStatusCode == (int)WfRequestStatusCode.Pending).ToList()
+                .Where(p => signatures(p).Any(s => s.UserCode == search.SrchUserId && s.LevelNo == CurrentLevel(signatures(p))));
+            return Page<TRequest, TDto>(rows, search);
+        }
+
+        /// <summary>The signatures already given, newest first, one page.</summary>
+        protected PagingResult<TDto> History<TSignature, TDto>(IEnumerable<TSignature> signatures, RequestSearchDto search) where TSignature : IWfSignature
+        {
+            var given = signatures.Where(p => p.SignatureStatus != (int)SignatureStatus.Waiting).OrderByDescending(p => p.SignatureDate).ToList();
+            return PagingResult<TDto>.Create(_mapper.Map<List<TDto>>(given), search.PageNumber, search.PageSize);
+        }
+        #endregion Requests of every kind
     }
 }

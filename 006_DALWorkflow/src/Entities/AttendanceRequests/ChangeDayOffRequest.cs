@@ -4,17 +4,11 @@ using System.Collections.Generic;
 namespace DAL.Workflow.Entities.AttendanceRequests
 {
     /// <summary>An employee's request to take another day off instead of his usual one.</summary>
-    public class ChangeDayoffRequest : AuditEntity, IWfRequest
+    public class ChangeDayoffRequest : WfRequest
     {
         public long ChangeDayoffRequestId { get; set; }
-        public int EmployeeCode { get; set; }
-        public DateTime? RequestDate { get; set; }
         public DateTime? OldDayOffDate { get; set; }
         public DateTime? NewDayOffDate { get; set; }
-        public int? TrackCode { get; set; }
-        public int WfRequestStatusCode { get; set; }
-        public string Notes { get; set; }
-        public bool Canceled { get; set; }
 
         public Employee Employee { get; set; }
         public WfRequestStatus WfRequestStatus { get; set; }

@@ -4,20 +4,15 @@ using System.Collections.Generic;
 namespace DAL.Workflow.Entities
 {
     /// <summary>A penalty raised against an employee and the discount it takes off pay.</summary>
-    public class PenaltyRequest : AuditEntity, IWfRequest
+    public class PenaltyRequest : WfRequest
     {
         public int PenaltyRequestCode { get; set; }
-        public int EmployeeCode { get; set; }
         public int PenaltyCode { get; set; }
         public DateTime PenaltyDate { get; set; }
         /// <summary>1 the first time in the year, 2 the second, ...</summary>
         public int? PenaltyRepeatType { get; set; }
         public decimal? DiscountByDay { get; set; }
         public decimal? DiscountByValue { get; set; }
-        public int? TrackCode { get; set; }
-        public int WfRequestStatusCode { get; set; }
-        public string Notes { get; set; }
-        public bool Canceled { get; set; }
 
         public Employee Employee { get; set; }
         public Penalty Penalty { get; set; }

@@ -57,17 +57,11 @@ namespace DAL.Workflow.Entities.RecruitRequests
     #endregion Detail rows of master requests (keyed on MasterRequestCode)
 
     #region Casual requests
-    public class CasualRequest : AuditEntity, IWfRequest
+    public class CasualRequest : WfRequest
     {
         public int CasualRequestCode { get; set; }
-        public int EmployeeCode { get; set; }
-        public DateTime? RequestDate { get; set; }
-        public int? TrackCode { get; set; }
-        public int WfRequestStatusCode { get; set; }
         public string SectionCode { get; set; }
         public string PositionCode { get; set; }
-        public string Notes { get; set; }
-        public bool Canceled { get; set; }
 
         public Employee Employee { get; set; }
         public WfRequestStatus WfRequestStatus { get; set; }

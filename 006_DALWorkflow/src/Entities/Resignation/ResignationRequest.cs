@@ -3,16 +3,10 @@ using System.Collections.Generic;
 
 namespace DAL.Workflow.Entities
 {
-    public class ResignationRequest : AuditEntity, IWfRequest
+    public class ResignationRequest : WfRequest
     {
         public int ResignationRequestCode { get; set; }
-        public int EmployeeCode { get; set; }
-        public DateTime? RequestDate { get; set; }
         public DateTime? LastWorkingDate { get; set; }
-        public int? TrackCode { get; set; }
-        public int WfRequestStatusCode { get; set; }
-        public string Notes { get; set; }
-        public bool Canceled { get; set; }
 
         public Employee EmployeeCodeNavigation { get; set; }
         public WfRequestStatus WfRequestStatus { get; set; }

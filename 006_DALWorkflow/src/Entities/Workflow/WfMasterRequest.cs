@@ -7,8 +7,20 @@ namespace DAL.Workflow.Entities
     public interface IWfRequest
     {
         int EmployeeCode { get; set; }
+        DateTime? RequestDate { get; set; }
         int? TrackCode { get; set; }
         int WfRequestStatusCode { get; set; }
+    }
+
+    /// <summary>The columns of the requests that employees raise, of every kind.</summary>
+    public abstract class WfRequest : AuditEntity, IWfRequest
+    {
+        public int EmployeeCode { get; set; }
+        public DateTime? RequestDate { get; set; }
+        public int? TrackCode { get; set; }
+        public int WfRequestStatusCode { get; set; }
+        public string Notes { get; set; }
+        public bool Canceled { get; set; }
     }
 
     /// <summary>One level's signature on a request.</summary>
@@ -22,18 +34,12 @@ namespace DAL.Workflow.Entities
     }
 
     /// <summary>One row per request of every master kind.</summary>
-    public class WfMasterRequest : AuditEntity, IWfRequest
+    public class WfMasterRequest : WfRequest
     {
         public int MasterRequestCode { get; set; }
         public int RequestTypeCode { get; set; }
-        public int EmployeeCode { get; set; }
-        public DateTime? RequestDate { get; set; }
-        public int? TrackCode { get; set; }
-        public int WfRequestStatusCode { get; set; }
         /// <summary>The kind's own type (award type, committee type, ...).</summary>
         public int? RequestSubTypeCode { get; set; }
-        public string Notes { get; set; }
-        public bool Canceled { get; set; }
         public bool IsFromMobile { get; set; }
 
         public Employee EmployeeCodeNavigation { get; set; }
