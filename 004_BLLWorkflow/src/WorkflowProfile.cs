@@ -5,7 +5,9 @@ using DAL.Workflow.WorkflowGlobal;
 using Models.Workflow;
 using Models.Workflow.AdministrativeRequests.Dto;
 using Models.Workflow.RecruitRequests.Dto;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace BLL.Workflow
 {
@@ -28,8 +30,6 @@ namespace BLL.Workflow
             CreateMap<WfMasterRequestDto, WfMasterRequest>()
                 .ForMember(d => d.MasterRequestCode, o => o.Ignore())
                 .ForMember(d => d.RequestTypeCode, o => o.Ignore())
-                .ForMember(d => d.WfRequestStatusCode, o => o.Ignore())
-                .ForMember(d => d.Canceled, o => o.Ignore())
                 .ForAllMembers(KeepWhenNull);
             var explicitMaps = new[] { typeof(WfMasterRequest) };
 
@@ -42,11 +42,8 @@ namespace BLL.Workflow
                 CreateMap(dtoType, entityType).ForAllMembers(KeepWhenNull);
             }
 
-            // Resignation requests: a DTO does not overwrite the request's code, status or canceled flag.
             CreateMap<ResignationRequestDto, ResignationRequest>()
                 .ForMember(d => d.ResignationRequestCode, o => o.Ignore())
-                .ForMember(d => d.WfRequestStatusCode, o => o.Ignore())
-                .ForMember(d => d.Canceled, o => o.Ignore())
                 .ForAllMembers(KeepWhenNull);
             CreateMap<DisclaimerRequestSignature, DisclaimerSignatureDto>();
 
@@ -66,11 +63,18 @@ namespace BLL.Workflow
             CreateMap<CasualRequest, CasualRequestGridDto>();
         }
 
-        /// <summary>A DTO member left null (a value, a list) keeps the entity's value.</summary>
+        /// <summary>
+        /// A DTO fills the entity's data, not its workflow state: a member left null (a value, a
+        /// list), the track, the status, the canceled flag and the signature rows keep the entity's values.
+        /// </summary>
         private static void KeepWhenNull<TSource, TDestination>(IMemberConfigurationExpression<TSource, TDestination, object> member)
         {
-            var name = member.DestinationMember.Name;
-            member.PreCondition((TSource src) => src.GetType().GetProperty(name)?.GetValue(src) != null);
+            var destination = (PropertyInfo)member.DestinationMember;
+            if (destination.Name is nameof(WfRequest.TrackCode) or nameof(WfRequest.WfRequestStatusCode) or nameof(WfRequest.Canceled)
+                || typeof(IEnumerable<IWfSignature>).IsAssignableFrom(destination.PropertyType))
+                member.Ignore();
+            else
+                member.PreCondition((TSource src) => src.GetType().GetProperty(destination.Name)?.GetValue(src) != null);
         }
     }
 }

@@ -39,15 +39,7 @@ namespace BLL.Workflow.AppServices
         #region Requests
         public PagingResult<ResignationRequestDto> GetAll(RequestSearchDto search)
         {
-            var userCode = (int?)search.SrchUserId;
-            var rows = Named
-                .WhereIf(search.EmployeeCode.HasValue, p => p.EmployeeCode == search.EmployeeCode)
-                .WhereIf(search.WfRequestStatusCode.HasValue, p => p.WfRequestStatusCode == search.WfRequestStatusCode)
-                .WhereIf(search.DateFrom.HasValue, p => p.RequestDate >= search.DateFrom)
-                .WhereIf(search.DateTo.HasValue, p => p.RequestDate <= search.DateTo)
-                .WhereIf(userCode.HasValue, p => p.EmployeeCode == userCode || p.CreatedBy == userCode)
-                .OrderByDescending(p => p.RequestDate).ThenByDescending(p => p.ResignationRequestCode).ToList();
-            return PagingResult<ResignationRequestDto>.Create(_mapper.Map<List<ResignationRequestDto>>(rows), search.PageNumber, search.PageSize);
+            return Page<ResignationRequest, ResignationRequestDto>(Filter(Named, search).ToList(), search);
         }
 
         public Task<ResignationRequestDto> GetById(int id)
@@ -86,10 +78,7 @@ namespace BLL.Workflow.AppServices
             if (id == 0)
             {
                 entity = _mapper.Map<ResignationRequest>(value);
-                entity.RequestDate ??= DateTime.Now;
-                entity.WfRequestStatusCode = (int)WfRequestStatusCode.Pending;
-                entity.TrackCode = ChooseTrack(value.TrackCode, RequestTypeCode.Resignation);
-                entity.ResignationRequestSignatures = CreateSignatures<ResignationRequestSignature>(entity.TrackCode.Value, entity.EmployeeCode);
+                entity.ResignationRequestSignatures = Start<ResignationRequestSignature>(entity, RequestTypeCode.Resignation, value.TrackCode);
                 _context.ResignationRequests.Add(entity);
                 _context.SaveChanges(LogData, "Add", entity);
                 value.ResignationRequestCode = entity.ResignationRequestCode;
@@ -107,20 +96,13 @@ namespace BLL.Workflow.AppServices
         /// <summary>Deletes the request with its signatures.</summary>
         public Task Remove(int id, long actionBy)
         {
-            var entity = Find(id);
-            _context.ResignationRequests.Remove(entity);
-            _context.SaveChanges(LogData, "Remove", entity);
+            Remove(Find(id));
             return Task.CompletedTask;
         }
 
         public void CancelRequest(int id, long actionBy, DateTime actionDate)
         {
-            var entity = Find(id);
-            entity.Canceled = true;
-            entity.WfRequestStatusCode = (int)WfRequestStatusCode.Canceled;
-            entity.ModifiedBy = (int)actionBy;
-            entity.ModifiedDate = actionDate;
-            _context.SaveChanges(LogData, "Cancel", entity);
+            Cancel(Find(id), actionBy, actionDate);
         }
         #endregion Requests
 
@@ -139,30 +121,20 @@ namespace BLL.Workflow.AppServices
         /// <summary>The pending requests waiting at their current level for search.SrchUserId, one page.</summary>
         public PagingResult<ResignationRequestDto> GetRequestSignaturesByUser(RequestSearchDto search)
         {
-            var userCode = (int?)search.SrchUserId;
-            var rows = Named.Include(p => p.ResignationRequestSignatures)
-                .Where(p => p.WfRequestStatusCode == (int)WfRequestStatusCode.Pending && p.ResignationRequestSignatures.Any(s => s.UserCode == userCode && s.SignatureStatus == (int)SignatureStatus.Waiting))
-                .OrderByDescending(p => p.RequestDate).ThenByDescending(p => p.ResignationRequestCode).ToList()
-                .Where(p => p.ResignationRequestSignatures.Any(s => s.UserCode == userCode && s.LevelNo == CurrentLevel(p.ResignationRequestSignatures)));
-            return PagingResult<ResignationRequestDto>.Create(_mapper.Map<List<ResignationRequestDto>>(rows), search.PageNumber, search.PageSize);
+            return WaitingFor<ResignationRequest, ResignationRequestDto>(Named.Include(p => p.ResignationRequestSignatures), p => p.ResignationRequestSignatures, search);
         }
 
         /// <summary>The signatures given on the requests of search.EmployeeCode, newest first, one page.</summary>
         public PagingResult<ResignationRequestSignatureDto> GetRequestHistory(RequestSearchDto search)
         {
-            var rows = _context.ResignationRequestSignatures.Include(p => p.UserCodeNavigation)
-                .Where(p => p.SignatureStatus != (int)SignatureStatus.Waiting)
-                .WhereIf(search.EmployeeCode.HasValue, p => _context.ResignationRequests.Any(r => r.ResignationRequestCode == p.ResignationRequestCode && r.EmployeeCode == search.EmployeeCode))
-                .OrderByDescending(p => p.SignatureDate).ThenByDescending(p => p.ResignationRequestSignatureId).ToList();
-            return PagingResult<ResignationRequestSignatureDto>.Create(_mapper.Map<List<ResignationRequestSignatureDto>>(rows), search.PageNumber, search.PageSize);
+            return History<ResignationRequestSignature, ResignationRequestSignatureDto>(_context.ResignationRequestSignatures.Include(p => p.UserCodeNavigation)
+                .WhereIf(search.EmployeeCode.HasValue, p => _context.ResignationRequests.Any(r => r.ResignationRequestCode == p.ResignationRequestCode && r.EmployeeCode == search.EmployeeCode)), search);
         }
 
         public Task SaveSignature(ResignationRequestSignatureDto value)
         {
             var request = Find(value.ResignationRequestCode);
-            var level = CurrentLevel(request.ResignationRequestSignatures);
             Sign(request, request.ResignationRequestSignatures, value.UserCode.GetValueOrDefault(), value.SignatureStatus, value.Notes, value.SignatureDate, WaitSubject(request));
-            _context.SaveChanges(LogData, "Sign", request.ResignationRequestSignatures.First(p => p.LevelNo == level && p.UserCode == value.UserCode));
             return Task.CompletedTask;
         }
         #endregion Signatures
