@@ -36,15 +36,7 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
         #region Requests
         public PagingResult<PenaltyRequestDto> GetAll(RequestSearchDto search)
         {
-            var userCode = (int?)search.SrchUserId;
-            var rows = Named(_context.PenaltyRequests)
-                .WhereIf(search.EmployeeCode.HasValue, p => p.EmployeeCode == search.EmployeeCode)
-                .WhereIf(search.WfRequestStatusCode.HasValue, p => p.WfRequestStatusCode == search.WfRequestStatusCode)
-                .WhereIf(search.DateFrom.HasValue, p => p.PenaltyDate >= search.DateFrom)
-                .WhereIf(search.DateTo.HasValue, p => p.PenaltyDate <= search.DateTo)
-                .WhereIf(userCode.HasValue, p => p.EmployeeCode == userCode || p.CreatedBy == userCode)
-                .OrderByDescending(p => p.PenaltyDate).ThenByDescending(p => p.PenaltyRequestCode).ToList();
-            return PagingResult<PenaltyRequestDto>.Create(_mapper.Map<List<PenaltyRequestDto>>(rows), search.PageNumber, search.PageSize);
+            return Page<PenaltyRequest, PenaltyRequestDto>(Filter(Named(_context.PenaltyRequests), search).ToList(), search);
         }
 
         public async Task<PenaltyRequestDto> GetDetailsWithNav(long id)
@@ -75,26 +67,16 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
             if (id == 0)
             {
                 entity = _mapper.Map<PenaltyRequest>(value);
-                entity.WfRequestStatusCode = (int)WfRequestStatusCode.Pending;
-                entity.TrackCode = ChooseTrack(value.TrackCode, RequestTypeCode.Penalty);
-                entity.PenaltyRequestSignatures = CreateSignatures<PenaltyRequestSignature>(entity.TrackCode.Value, entity.EmployeeCode);
+                entity.PenaltyRequestSignatures = Start<PenaltyRequestSignature>(entity, RequestTypeCode.Penalty, value.TrackCode);
                 _context.PenaltyRequests.Add(entity);
                 _context.SaveChanges(LogData, "Add", entity);
                 value.PenaltyRequestCode = entity.PenaltyRequestCode;
             }
             else
             {
-                // Status, cancellation, track and signatures change only through their own calls.
                 entity = Find(id);
-                entity.EmployeeCode = value.EmployeeCode;
-                entity.PenaltyCode = value.PenaltyCode;
-                entity.PenaltyDate = value.PenaltyDate;
-                entity.PenaltyRepeatType = value.PenaltyRepeatType;
-                entity.DiscountByDay = value.DiscountByDay;
-                entity.DiscountByValue = value.DiscountByValue;
-                entity.Notes = value.Notes;
-                entity.ModifiedBy = (int?)value.ModifiedBy;
-                entity.ModifiedDate = value.ModifiedDate;
+                _mapper.Map(value, entity);
+                entity.PenaltyRequestCode = id;
                 _context.SaveChanges(LogData, "Edit", entity);
             }
             NotifyApprovers(entity.PenaltyRequestSignatures, WaitingSubject(entity.PenaltyRequestCode));
@@ -104,20 +86,13 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
         /// <summary>Deletes the request with its signatures.</summary>
         public Task Remove(long id, long actionBy)
         {
-            var entity = Find(id);
-            _context.PenaltyRequests.Remove(entity);
-            _context.SaveChanges(LogData, "Remove", entity);
+            Remove(Find(id));
             return Task.CompletedTask;
         }
 
         public void CancelRequest(long id, long actionBy, DateTime actionDate)
         {
-            var entity = Find(id);
-            entity.Canceled = true;
-            entity.WfRequestStatusCode = (int)WfRequestStatusCode.Canceled;
-            entity.ModifiedBy = (int)actionBy;
-            entity.ModifiedDate = actionDate;
-            _context.SaveChanges(LogData, "Cancel", entity);
+            Cancel(Find(id), actionBy, actionDate);
         }
 
         public decimal GetPenalitesDaysCountPerMonth(int employeeCode, int penaltyRequestCode)
@@ -186,30 +161,19 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
 
         public PagingResult<PenaltyRequestDto> GetRequestSignaturesByUser(RequestSearchDto search)
         {
-            var userCode = (int?)search.SrchUserId;
-            var rows = Named(_context.PenaltyRequests).Include(p => p.PenaltyRequestSignatures)
-                .Where(p => p.WfRequestStatusCode == (int)WfRequestStatusCode.Pending
-                    && p.PenaltyRequestSignatures.Any(s => s.UserCode == userCode && s.SignatureStatus == (int)SignatureStatus.Waiting))
-                .OrderByDescending(p => p.PenaltyDate).ThenByDescending(p => p.PenaltyRequestCode).ToList()
-                .Where(p => p.PenaltyRequestSignatures.Any(s => s.UserCode == userCode && s.LevelNo == CurrentLevel(p.PenaltyRequestSignatures)));
-            return PagingResult<PenaltyRequestDto>.Create(_mapper.Map<List<PenaltyRequestDto>>(rows), search.PageNumber, search.PageSize);
+            return WaitingFor<PenaltyRequest, PenaltyRequestDto>(Named(_context.PenaltyRequests).Include(p => p.PenaltyRequestSignatures), p => p.PenaltyRequestSignatures, search);
         }
 
         public PagingResult<PenaltyRequestSignatureDto> GetRequestHistoryForEmployee(RequestSearchDto search)
         {
-            var rows = _context.PenaltyRequestSignatures.Include(p => p.User)
-                .Where(p => p.SignatureStatus != (int)SignatureStatus.Waiting)
-                .WhereIf(search.EmployeeCode.HasValue, p => _context.PenaltyRequests.Any(r => r.PenaltyRequestCode == p.PenaltyRequestCode && r.EmployeeCode == search.EmployeeCode))
-                .OrderByDescending(p => p.SignatureDate).ThenByDescending(p => p.PenaltyRequestSignatureId).ToList();
-            return PagingResult<PenaltyRequestSignatureDto>.Create(_mapper.Map<List<PenaltyRequestSignatureDto>>(rows), search.PageNumber, search.PageSize);
+            return History<PenaltyRequestSignature, PenaltyRequestSignatureDto>(_context.PenaltyRequestSignatures.Include(p => p.User)
+                .WhereIf(search.EmployeeCode.HasValue, p => _context.PenaltyRequests.Any(r => r.PenaltyRequestCode == p.PenaltyRequestCode && r.EmployeeCode == search.EmployeeCode)), search);
         }
 
         public Task SaveSignatureAsync(PenaltyRequestSignatureDto value)
         {
             var request = Find(value.PenaltyRequestCode);
-            var level = CurrentLevel(request.PenaltyRequestSignatures);
             Sign(request, request.PenaltyRequestSignatures, value.UserCode.GetValueOrDefault(), value.SignatureStatus, value.Notes, value.SignatureDate, WaitingSubject(request.PenaltyRequestCode));
-            _context.SaveChanges(LogData, "Sign", request.PenaltyRequestSignatures.First(p => p.LevelNo == level && p.UserCode == value.UserCode));
             return Task.CompletedTask;
         }
         #endregion Signatures

@@ -3,7 +3,6 @@ using BLL.Workflow._IAppServices.RecruitRequests;
 using DAL.Workflow.ApplicationContext;
 using DAL.Workflow.Entities.RecruitRequests;
 using DAL.Workflow.WorkflowGlobal;
-using DALTATO.ExtensionMethods;
 using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;
 using Microsoft.EntityFrameworkCore;
@@ -25,15 +24,7 @@ namespace BLL.Workflow.AppServices.RecruitRequests
 
         public PagingResult<CasualRequestGridDto> GetAll(RequestSearchDto search)
         {
-            var userCode = (int?)search.SrchUserId;
-            var rows = Named(_context.CasualRequests)
-                .WhereIf(search.EmployeeCode.HasValue, p => p.EmployeeCode == search.EmployeeCode)
-                .WhereIf(search.WfRequestStatusCode.HasValue, p => p.WfRequestStatusCode == search.WfRequestStatusCode)
-                .WhereIf(search.DateFrom.HasValue, p => p.RequestDate >= search.DateFrom)
-                .WhereIf(search.DateTo.HasValue, p => p.RequestDate <= search.DateTo)
-                .WhereIf(userCode.HasValue, p => p.EmployeeCode == userCode || p.CreatedBy == userCode)
-                .OrderByDescending(p => p.RequestDate).ThenByDescending(p => p.CasualRequestCode).ToList();
-            return PagingResult<CasualRequestGridDto>.Create(_mapper.Map<List<CasualRequestGridDto>>(rows), search.PageNumber, search.PageSize);
+            return Page<CasualRequest, CasualRequestGridDto>(Filter(Named(_context.CasualRequests), search).ToList(), search);
         }
 
         public CasualRequestDto GetById(int id) => _mapper.Map<CasualRequestDto>(_context.CasualRequests.Find(id));
@@ -47,43 +38,28 @@ namespace BLL.Workflow.AppServices.RecruitRequests
 
         public void SaveCasualRequest(CasualRequestDto value, int id, long actionBy)
         {
-            var entity = id == 0 ? new CasualRequest { EmployeeCode = (int)actionBy, WfRequestStatusCode = (int)WfRequestStatusCode.Pending } : Find(id, false);
-            // The status, cancel flag and signatures are the workflow's (the signatures are not loaded, so the
-            // map leaves them alone); an employee the DTO leaves out stays.
-            value.EmployeeCode ??= entity.EmployeeCode;
-            value.WfRequestStatusCode = entity.WfRequestStatusCode;
-            value.Canceled = entity.Canceled;
-            value.CasualRequestSignatures = null;
+            // An employee the DTO leaves out is the caller's, or stays.
+            var entity = id == 0 ? new CasualRequest { EmployeeCode = (int)actionBy } : Find(id);
             _mapper.Map(value, entity);
             if (id == 0)
             {
-                entity.RequestDate ??= DateTime.Now;
-                entity.TrackCode = ChooseTrack(value.TrackCode, RequestTypeCode.Casual);
-                entity.CasualRequestSignatures = CreateSignatures<CasualRequestSignature>(entity.TrackCode.Value, entity.EmployeeCode);
+                entity.CasualRequestSignatures = Start<CasualRequestSignature>(entity, RequestTypeCode.Casual, value.TrackCode);
                 _context.CasualRequests.Add(entity);
             }
             _context.SaveChanges(LogData, id == 0 ? "Add" : "Edit", entity);
             value.CasualRequestCode = entity.CasualRequestCode;
-            _context.Entry(entity).Collection(p => p.CasualRequestSignatures).Load();
             NotifyApprovers(entity.CasualRequestSignatures, Subject(entity));
         }
 
         public Task Remove(int id, long actionBy)
         {
-            var entity = Find(id);
-            _context.CasualRequests.Remove(entity);
-            _context.SaveChanges(LogData, "Remove", entity);
+            Remove(Find(id));
             return Task.CompletedTask;
         }
 
         public void CancelRequest(int id, long actionBy, DateTime actionDate)
         {
-            var entity = Find(id);
-            entity.Canceled = true;
-            entity.WfRequestStatusCode = (int)WfRequestStatusCode.Canceled;
-            entity.ModifiedBy = (int)actionBy;
-            entity.ModifiedDate = actionDate;
-            _context.SaveChanges(LogData, "Cancel", entity);
+            Cancel(Find(id), actionBy, actionDate);
         }
 
         public SectionPositionAndBudgetCustom GetSectionAndPositionsAndBuget(long actionBy, byte locationCode)
@@ -115,25 +91,19 @@ namespace BLL.Workflow.AppServices.RecruitRequests
 
         public PagingResult<CasualRequestGridDto> GetRequestSignaturesByUser(RequestSearchDto search)
         {
-            var rows = Named(_context.CasualRequests).Include(p => p.CasualRequestSignatures)
-                .Where(p => p.WfRequestStatusCode == (int)WfRequestStatusCode.Pending).ToList()
-                .Where(p => p.CasualRequestSignatures.Any(s => s.UserCode == search.SrchUserId && s.SignatureStatus == (int)SignatureStatus.Waiting && s.LevelNo == CurrentLevel(p.CasualRequestSignatures)))
-                .OrderByDescending(p => p.RequestDate).ThenByDescending(p => p.CasualRequestCode);
-            return PagingResult<CasualRequestGridDto>.Create(_mapper.Map<List<CasualRequestGridDto>>(rows), search.PageNumber, search.PageSize);
+            return WaitingFor<CasualRequest, CasualRequestGridDto>(Named(_context.CasualRequests).Include(p => p.CasualRequestSignatures), p => p.CasualRequestSignatures, search);
         }
 
         public void SaveSignature(CasualRequestSignatureDto value)
         {
             var request = Find(value.CasualRequestCode);
-            var level = CurrentLevel(request.CasualRequestSignatures);
             Sign(request, request.CasualRequestSignatures, value.UserCode.GetValueOrDefault(), value.SignatureStatus, value.Notes, value.SignatureDate, Subject(request));
-            _context.SaveChanges(LogData, "Sign", request.CasualRequestSignatures.First(p => p.LevelNo == level && p.UserCode == value.UserCode));
         }
         #endregion Signatures
 
-        private CasualRequest Find(int id, bool withSignatures = true)
+        private CasualRequest Find(int id)
         {
-            return (withSignatures ? _context.CasualRequests.Include(p => p.CasualRequestSignatures) : _context.CasualRequests.AsQueryable()).FirstOrDefault(p => p.CasualRequestCode == id)
+            return _context.CasualRequests.Include(p => p.CasualRequestSignatures).FirstOrDefault(p => p.CasualRequestCode == id)
                 ?? throw new KeyNotFoundException($"No casual request has the code {id}.");
         }
 

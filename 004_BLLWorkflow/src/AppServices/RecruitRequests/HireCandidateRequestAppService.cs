@@ -1,6 +1,7 @@
 using AutoMapper;
 using BLL.Workflow._IAppServices.RecruitRequests;
 using DAL.Workflow.ApplicationContext;
+using DAL.Workflow.Entities;
 using DAL.Workflow.Entities.RecruitRequests;
 using DAL.Workflow.WorkflowGlobal;
 using DALTATO.ExtensionMethods.Paging;
@@ -65,19 +66,14 @@ namespace BLL.Workflow.AppServices.RecruitRequests
 
         public PagingResult<WfMasterRequestDto> GetRequestSignaturesByUser(RequestSearchDto search)
         {
-            var rows = Requests.Include(p => p.EmployeeCodeNavigation).Include(p => p.WfRequestStatus).Include(p => p.WfMasterRequestSignatures)
-                .Where(p => p.WfRequestStatusCode == (int)WfRequestStatusCode.Pending).ToList()
-                .Where(p => p.WfMasterRequestSignatures.Any(s => s.UserCode == search.SrchUserId && s.SignatureStatus == (int)SignatureStatus.Waiting && s.LevelNo == CurrentLevel(p.WfMasterRequestSignatures)))
-                .OrderByDescending(p => p.RequestDate).ThenByDescending(p => p.MasterRequestCode);
-            return PagingResult<WfMasterRequestDto>.Create(_mapper.Map<List<WfMasterRequestDto>>(rows), search.PageNumber, search.PageSize);
+            return WaitingFor<WfMasterRequest, WfMasterRequestDto>(Requests.Include(p => p.EmployeeCodeNavigation).Include(p => p.WfRequestStatus).Include(p => p.WfMasterRequestSignatures),
+                p => p.WfMasterRequestSignatures, search);
         }
 
         public void SaveSignature(NewHireRequestSignatureDto value)
         {
             var request = Find(value.MasterRequestCode);
-            var level = CurrentLevel(request.WfMasterRequestSignatures);
             Sign(request, request.WfMasterRequestSignatures, value.UserCode.GetValueOrDefault(), value.SignatureStatus, value.Notes, value.SignatureDate, $"{RequestType} request {request.MasterRequestCode} waits for your signature");
-            _context.SaveChanges(LogData, "Sign", request.WfMasterRequestSignatures.First(p => p.LevelNo == level && p.UserCode == value.UserCode));
         }
         #endregion Signatures
     }

@@ -3,7 +3,6 @@ using BLL.Workflow._IAppServices;
 using BLL.Workflow._IAppServices.AdministrativeRequests;
 using DAL.Workflow.ApplicationContext;
 using DAL.Workflow.Entities;
-using DAL.Workflow.WorkflowGlobal;
 using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;
 using Microsoft.EntityFrameworkCore;
@@ -51,21 +50,15 @@ namespace BLL.Workflow.AppServices
         /// <summary>The pending requests waiting at their current level for search.SrchUserId, one page.</summary>
         public PagingResult<DisclaimerRequestDto> GetRequestSignaturesByUser(RequestSearchDto search)
         {
-            var userCode = (int?)search.SrchUserId;
-            var rows = _context.DisclaimerRequests.Include(p => p.EmployeeCodeNavigation).Include(p => p.DisclaimerRequestSignatures)
-                .Where(p => p.WfRequestStatusCode == (int)WfRequestStatusCode.Pending && p.DisclaimerRequestSignatures.Any(s => s.UserCode == userCode && s.SignatureStatus == (int)SignatureStatus.Waiting))
-                .OrderByDescending(p => p.RequestDate).ThenByDescending(p => p.DisclaimerRequestCode).ToList()
-                .Where(p => p.DisclaimerRequestSignatures.Any(s => s.UserCode == userCode && s.LevelNo == CurrentLevel(p.DisclaimerRequestSignatures)));
-            return PagingResult<DisclaimerRequestDto>.Create(_mapper.Map<List<DisclaimerRequestDto>>(rows), search.PageNumber, search.PageSize);
+            return WaitingFor<DisclaimerRequest, DisclaimerRequestDto>(_context.DisclaimerRequests.Include(p => p.EmployeeCodeNavigation).Include(p => p.DisclaimerRequestSignatures),
+                p => p.DisclaimerRequestSignatures, search);
         }
 
         public Task SaveDisclaimerSignature(DisclaimerSignatureDto value)
         {
             var request = Find(value.DisclaimerRequestCode);
-            var level = CurrentLevel(request.DisclaimerRequestSignatures);
             Sign(request, request.DisclaimerRequestSignatures, value.UserCode.GetValueOrDefault(), value.SignatureStatus, value.Notes, value.SignatureDate,
                 $"Disclaimer request {request.DisclaimerRequestCode} waits for your signature");
-            _context.SaveChanges(LogData, "Sign", request.DisclaimerRequestSignatures.First(p => p.LevelNo == level && p.UserCode == value.UserCode));
             return Task.CompletedTask;
         }
 
