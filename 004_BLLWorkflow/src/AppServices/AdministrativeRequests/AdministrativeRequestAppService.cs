@@ -1,13 +1,8 @@
 using AutoMapper;
 using DAL.Workflow.ApplicationContext;
-using DAL.Workflow.Entities;
-using DAL.Workflow.Entities.AdministrativeRequests;
 using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;
 using Models.Workflow;
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
 
 namespace BLL.Workflow.AppServices.AdministrativeRequests
@@ -36,26 +31,6 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
                 AddRequest(value);
             else
                 EditRequest(value);
-        }
-
-        /// <summary>Fills and saves the request's detail row, adding it when the request has none yet.</summary>
-        protected void SaveDetail<TDetail>(int masterRequestCode, Action<TDetail> fill) where TDetail : class, IMasterRequestDetail, new()
-        {
-            var detail = _context.Set<TDetail>().Find(masterRequestCode);
-            var isNew = detail == null;
-            if (isNew)
-            {
-                detail = new TDetail { MasterRequestCode = masterRequestCode };
-                _context.Add(detail);
-            }
-            fill(detail);
-            _context.SaveChanges(LogData, isNew ? "Add" : "Edit", detail);
-        }
-
-        /// <summary>The rows of a lookup in code order.</summary>
-        protected List<TDto> GetLookup<TEntity, TDto>() where TEntity : LookupEntity
-        {
-            return _mapper.Map<List<TDto>>(_context.Set<TEntity>().OrderBy(p => p.Code).ToList());
         }
     }
 

@@ -29,7 +29,7 @@ namespace BLL.Workflow.AppServices.RecruitRequests
             return new PagingResult<AssignmentRequestOutPutGridDto> { Rows = _mapper.Map<List<AssignmentRequestOutPutGridDto>>(page.Rows), TotalCount = page.TotalCount };
         }
 
-        public List<ContractDto> GetAssignmentRequestContracts() => _mapper.Map<List<ContractDto>>(_context.Set<Contract>().OrderBy(p => p.Code).ToList());
+        public List<ContractDto> GetAssignmentRequestContracts() => GetLookup<Contract, ContractDto>();
     }
 
     public class ManpowerBudgetRequestAppService : RecruitRequestAppService<WfManpowerBudgetRequestSaveDto>, IManpowerBudgetRequestAppService
@@ -56,7 +56,7 @@ namespace BLL.Workflow.AppServices.RecruitRequests
         public List<JobConditionDto> GetConditionRead(int? masterRequestCode)
         {
             var read = (masterRequestCode.HasValue ? _context.WfNewJobRequests.Find(masterRequestCode.Value)?.ReadJobConditionCodes : null) ?? new List<int>();
-            var conditions = _mapper.Map<List<JobConditionDto>>(_context.Set<JobCondition>().OrderBy(p => p.Code).ToList());
+            var conditions = GetLookup<JobCondition, JobConditionDto>();
             conditions.ForEach(p => p.IsRead = read.Contains(p.Code));
             return conditions;
         }
@@ -81,7 +81,7 @@ namespace BLL.Workflow.AppServices.RecruitRequests
 
         public PagingResult<WfMasterRequestDto> GetAll(RequestSearchDto search) => Search(search, null);
         public Task Remove(int id, int actionBy) => Remove(id, (long)actionBy);
-        public List<RecommendationTypeDto> GetRecommendationType() => _mapper.Map<List<RecommendationTypeDto>>(_context.Set<RecommendationType>().OrderBy(p => p.Code).ToList());
+        public List<RecommendationTypeDto> GetRecommendationType() => GetLookup<RecommendationType, RecommendationTypeDto>();
 
         public Task<DateTime?> DocumentContract(int id)
         {

@@ -49,20 +49,6 @@ namespace BLL.Workflow.AppServices.RecruitRequests
 
         protected virtual TDto WithDetail(TDto dto) => dto;
 
-        /// <summary>Saves the request's detail row of type TDetail (keyed on the request's code) from the source DTO.</summary>
-        protected void SaveDetail<TDetail>(int code, object source) where TDetail : class, new()
-        {
-            var detail = _context.Set<TDetail>().Find(code);
-            if (detail == null)
-            {
-                detail = new TDetail();
-                _context.Entry(detail).Property("MasterRequestCode").CurrentValue = code;
-                _context.Add(detail);
-            }
-            _mapper.Map(source, detail, source.GetType(), typeof(TDetail));
-            _context.SaveChanges();
-        }
-
         /// <summary>Copies the request's detail row of type TDetail onto the read DTO.</summary>
         protected TDto WithDetail<TDetail>(TDto dto) where TDetail : class
         {

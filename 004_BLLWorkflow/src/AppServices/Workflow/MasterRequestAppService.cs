@@ -7,6 +7,7 @@ using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;
 using Microsoft.EntityFrameworkCore;
 using Models.Workflow;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -60,6 +61,26 @@ namespace BLL.Workflow.AppServices
         protected void RemoveRequest(int id)
         {
             Remove(Find(id));
+        }
+
+        /// <summary>Fills and saves the request's detail row, adding it when the request has none yet.</summary>
+        protected void SaveDetail<TDetail>(int masterRequestCode, Action<TDetail> fill) where TDetail : class, IMasterRequestDetail, new()
+        {
+            var detail = _context.Set<TDetail>().Find(masterRequestCode);
+            var isNew = detail == null;
+            if (isNew)
+            {
+                detail = new TDetail { MasterRequestCode = masterRequestCode };
+                _context.Add(detail);
+            }
+            fill(detail);
+            _context.SaveChanges(LogData, isNew ? "Add" : "Edit", detail);
+        }
+
+        /// <summary>Saves the request's detail row from the source DTO's members of the same names.</summary>
+        protected void SaveDetail<TDetail>(int masterRequestCode, object source) where TDetail : class, IMasterRequestDetail, new()
+        {
+            SaveDetail<TDetail>(masterRequestCode, detail => _mapper.Map(source, detail, source.GetType(), typeof(TDetail)));
         }
 
         protected TDto GetDto<TDto>(int id) where TDto : WfMasterRequestDto

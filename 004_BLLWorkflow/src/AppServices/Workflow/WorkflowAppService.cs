@@ -109,6 +109,12 @@ namespace BLL.Workflow.AppServices
             return request.WfRequestStatusCode == (int)WfRequestStatusCode.Pending ? NotifyApprovers(list, subject) : new List<EmployeeDto>();
         }
 
+        /// <summary>The rows of a lookup in code order.</summary>
+        protected List<TDto> GetLookup<TEntity, TDto>() where TEntity : LookupEntity
+        {
+            return _mapper.Map<List<TDto>>(_context.Set<TEntity>().OrderBy(p => p.Code).ToList());
+        }
+
         #region Requests of every kind
         /// <summary>Readies a new request: dated, pending, on its track; answers its waiting signatures.</summary>
         protected List<TSignature> Start<TSignature>(WfRequest request, RequestTypeCode requestType, int? trackCode) where TSignature : IWfSignature, new()

@@ -7,12 +7,6 @@ namespace DAL.Workflow.Entities.AdministrativeRequests
     public class LetterAuthority : LookupEntity { }
     public class LetterAuthentication : LookupEntity { }
 
-    /// <summary>A request's detail row, keyed on the code of its master request.</summary>
-    public interface IMasterRequestDetail
-    {
-        int MasterRequestCode { get; set; }
-    }
-
     /// <summary>The detail row of a print business card request.</summary>
     public class WfPrintBusinessCardRequest : IMasterRequestDetail
     {

@@ -12,7 +12,7 @@ namespace DAL.Workflow.Entities.RecruitRequests
 
     #region Detail rows of master requests (keyed on MasterRequestCode)
     /// <summary>The budget lines a manpower budget request asks for one section.</summary>
-    public class WfManpowerBudgetRequest
+    public class WfManpowerBudgetRequest : IMasterRequestDetail
     {
         public int MasterRequestCode { get; set; }
         public string SectionCode { get; set; }
@@ -25,20 +25,20 @@ namespace DAL.Workflow.Entities.RecruitRequests
         public int BudgetCount { get; set; }
     }
 
-    public class WfNewJobRequest
+    public class WfNewJobRequest : IMasterRequestDetail
     {
         public int MasterRequestCode { get; set; }
         public string SectionCode { get; set; }
         public List<int> ReadJobConditionCodes { get; set; } = new List<int>();
     }
 
-    public class WfRenewContractRequest
+    public class WfRenewContractRequest : IMasterRequestDetail
     {
         public int MasterRequestCode { get; set; }
         public DateTime? NewContractEndDate { get; set; }
     }
 
-    public class WfJobOfferRequest
+    public class WfJobOfferRequest : IMasterRequestDetail
     {
         public int MasterRequestCode { get; set; }
         public int JobOfferCode { get; set; }
@@ -46,7 +46,7 @@ namespace DAL.Workflow.Entities.RecruitRequests
         public bool DepartmentApproval { get; set; }
     }
 
-    public class WfHireCandidateRequest
+    public class WfHireCandidateRequest : IMasterRequestDetail
     {
         public int MasterRequestCode { get; set; }
         /// <summary>The new-job request the candidate is hired for.</summary>

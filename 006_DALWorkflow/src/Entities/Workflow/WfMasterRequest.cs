@@ -48,6 +48,12 @@ namespace DAL.Workflow.Entities
         public List<WfMasterRequestSignature> WfMasterRequestSignatures { get; set; } = new List<WfMasterRequestSignature>();
     }
 
+    /// <summary>A request's detail row, keyed on the code of its master request.</summary>
+    public interface IMasterRequestDetail
+    {
+        int MasterRequestCode { get; set; }
+    }
+
     public class WfMasterRequestSignature : IWfSignature
     {
         public int WfMasterRequestSignatureId { get; set; }
