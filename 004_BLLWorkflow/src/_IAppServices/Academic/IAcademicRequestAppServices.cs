@@ -1,5 +1,3 @@
-using BLL.Workflow._IAppServices;
-
 namespace BLL.Workflow._IAppServices.Academic
 {
     public interface IAcademicAwardAppService : IAcademicRequestAppService { }
