@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 
 namespace API.Workflow.Controllers
 {
-    public class ChangeSectionDepartRequestController : DALTATOControllerBaseController
+    public class ChangeSectionDepartRequestController : WorkflowBaseController
     {
         private readonly IChangeSectionDepartRequestAppService _appService;
 

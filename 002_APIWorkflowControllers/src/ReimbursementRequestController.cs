@@ -22,7 +22,7 @@ namespace API.Workflow.Controllers
     /// Controller for expense reimbursement requests; every action returns through GetOk, and any
     /// exception is turned into a response by GetProblem instead of escaping.
     /// </summary>
-    public class ReimbursementRequestController : DALTATOControllerBaseController
+    public class ReimbursementRequestController : WorkflowBaseController
     {
         private readonly IReimbursementRequestAppService _appService;
         /// <summary>

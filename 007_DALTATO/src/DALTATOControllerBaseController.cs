@@ -37,9 +37,6 @@ namespace DALTATO.ApiCoreBase
         public string IPAddress => HttpContext.Connection.RemoteIpAddress?.ToString();
         public DateTime ActionDate => DateTime.Now;
         public bool IsAuditingDataEnabled => _configuration.GetValue<bool>("IsAuditingDataEnabled");
-        /// <summary>Header IsSendMail: whether the people an operation yields are mailed (default true).</summary>
-        public bool IsSendMail => !bool.TryParse(Header("IsSendMail"), out var value) || value;
-        public bool IsGeneralPassword => bool.TryParse(Header("IsGeneralPassword"), out var value) && value;
 
         public DateTime GetClientDateTime(DateTime utc)
         {
