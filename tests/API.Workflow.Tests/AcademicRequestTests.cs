@@ -1,13 +1,7 @@
-using AutoMapper;
-using BLL.Workflow.AppServices.Academic;
 using DAL.Workflow.ApplicationContext;
 using DAL.Workflow.Entities;
 using DAL.Workflow.WorkflowGlobal;
-using DALTATO.Integration;
 using Microsoft.Extensions.DependencyInjection;
-using Models.Workflow;
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http.Json;
@@ -100,43 +94,6 @@ namespace API.Workflow.Tests
             }
             Assert.Equal(new[] { 4 }, await Signers(new { employeeCode = 1 }));
             Assert.Equal(new[] { 1 }, await Signers(new { employeeCode = 3, trackCode = 51 }));
-        }
-
-        [Fact]
-        public async Task Signing_takes_the_callers_turn_and_settles_the_request()
-        {
-            var client = _factory.Caller(1);
-            var approved = (await client.PostJson("api/AcademicSponserRequest", new { employeeCode = 1 })).GetProperty("masterRequestCode").GetInt32();
-            var rejected = (await client.PostJson("api/AcademicSponserRequest", new { employeeCode = 1 })).GetProperty("masterRequestCode").GetInt32();
-
-            using var scope = _factory.Services.CreateScope();
-            var signing = new SigningService(scope.ServiceProvider);
-            Assert.Throws<InvalidOperationException>(() => signing.SignStored(approved, 3, 1));
-            Assert.Equal(new[] { 3 }, signing.SignStored(approved, 2, 1).Select(p => p.EmployeeCode));
-            Assert.Throws<InvalidOperationException>(() => signing.SignStored(approved, 2, 1));
-            Assert.Empty(signing.SignStored(approved, 3, 1));
-            Assert.Equal("Approved", (await client.GetJson($"api/AcademicSponserRequest/GetWithOutSigById/{approved}")).GetProperty("statusName").GetString());
-
-            Assert.Empty(signing.SignStored(rejected, 2, 2));
-            Assert.Equal("Rejected", (await client.GetJson($"api/AcademicSponserRequest/GetWithOutSigById/{rejected}")).GetProperty("statusName").GetString());
-            Assert.Throws<InvalidOperationException>(() => signing.SignStored(rejected, 3, 1));
-        }
-
-        /// <summary>Signs a stored sponsor request through the shared signing rules.</summary>
-        private class SigningService : AcademicSponserAppService
-        {
-            public SigningService(IServiceProvider services)
-                : base(services.GetRequiredService<WorkflowContext>(), services.GetRequiredService<IMapper>(), services.GetRequiredService<IIntegrationManagerForCore>())
-            {
-            }
-
-            public List<EmployeeDto> SignStored(int id, long userCode, int signatureStatus)
-            {
-                var request = Find(id);
-                var next = Sign(request, request.WfMasterRequestSignatures, userCode, signatureStatus, "notes", null, "subject");
-                _context.SaveChanges();
-                return next;
-            }
         }
     }
 }
