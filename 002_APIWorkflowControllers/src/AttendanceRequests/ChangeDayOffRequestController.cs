@@ -1,3 +1,4 @@
+using API.Workflow.Controllers.ClientRequests;
 using BLL.Workflow._IAppServices.AttendanceRrequests;
 using DAL.Workflow;
 using Microsoft.AspNetCore.Mvc;
