@@ -15,22 +15,14 @@ namespace Models.Workflow.AttendanceRequests.Dto
 
         public string EmployeeName { get; set; }
         public string EmployeeArabicName { get; set; }
-        public string WfRequestStatusName { get; set; }
-        public string WfRequestStatusArabicName { get; set; }
+        public string StatusName { get; set; }
+        public string StatusArabicName { get; set; }
     }
 
-    public class FingerAreaEmployeeRequestSignatureDto
+    public class FingerAreaEmployeeRequestSignatureDto : WfSignatureDto
     {
         public int FingerAreaEmployeeRequestSignatureId { get; set; }
         public int FingerAreaEmployeeRequestId { get; set; }
-        public int LevelNo { get; set; }
-        public int UserCode { get; set; }
-        public string UserName { get; set; }
-        public string UserArabicName { get; set; }
-        /// <summary>0 waiting, 1 approved, 2 rejected.</summary>
-        public int SignatureStatus { get; set; }
-        public DateTime? SignatureDate { get; set; }
-        public string Notes { get; set; }
     }
 
     /// <summary>What a signer needs before signing a finger-area request: the request, its current level and the signatures waiting there.</summary>

@@ -104,8 +104,8 @@ namespace Models.Workflow.RecruitRequests.Dto
         public string SectionCode { get; set; }
         public string PositionCode { get; set; }
         public int? WfRequestStatusCode { get; set; }
-        public string WfRequestStatusName { get; set; }
-        public string WfRequestStatusArabicName { get; set; }
+        public string StatusName { get; set; }
+        public string StatusArabicName { get; set; }
     }
 
     public class CasualRequestDto : CasualRequestGridDto
@@ -116,18 +116,10 @@ namespace Models.Workflow.RecruitRequests.Dto
         public List<CasualRequestSignatureDto> CasualRequestSignatures { get; set; }
     }
 
-    public class CasualRequestSignatureDto
+    public class CasualRequestSignatureDto : WfSignatureDto
     {
         public int CasualRequestSignatureId { get; set; }
         public int CasualRequestCode { get; set; }
-        public int LevelNo { get; set; }
-        public long? UserCode { get; set; }
-        public string UserName { get; set; }
-        public string UserArabicName { get; set; }
-        /// <summary>0 waiting, 1 approved, 2 rejected.</summary>
-        public int SignatureStatus { get; set; }
-        public DateTime? SignatureDate { get; set; }
-        public string Notes { get; set; }
     }
 
     public class CancelCasualRequestDto

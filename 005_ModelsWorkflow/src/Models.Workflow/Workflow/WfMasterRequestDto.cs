@@ -3,31 +3,25 @@ using System.Collections.Generic;
 
 namespace Models.Workflow
 {
-    public partial class WfMasterRequestDto : AuditDto
+    /// <summary>The fields of a request of every kind, and the names its reads add.</summary>
+    public abstract class WfRequestDto : AuditDto
     {
-        public int? MasterRequestCode { get; set; }
-        public int? RequestTypeCode { get; set; }
         public int EmployeeCode { get; set; }
         public DateTime? RequestDate { get; set; }
         public int? TrackCode { get; set; }
         public int? WfRequestStatusCode { get; set; }
-        public int? RequestSubTypeCode { get; set; }
         public string Notes { get; set; }
         public bool? Canceled { get; set; }
-        public bool IsFromMobile { get; set; }
 
         public string EmployeeName { get; set; }
         public string EmployeeArabicName { get; set; }
         public string StatusName { get; set; }
         public string StatusArabicName { get; set; }
-        public string RequestTypeName { get; set; }
-        public List<WfMasterRequestSignatureDto> WfMasterRequestSignatures { get; set; }
     }
 
-    public class WfMasterRequestSignatureDto
+    /// <summary>A signature of a request of any kind, with the signer's names.</summary>
+    public abstract class WfSignatureDto
     {
-        public int WfMasterRequestSignatureId { get; set; }
-        public int MasterRequestCode { get; set; }
         public int LevelNo { get; set; }
         public long? UserCode { get; set; }
         public string UserName { get; set; }
@@ -36,6 +30,22 @@ namespace Models.Workflow
         public int SignatureStatus { get; set; }
         public DateTime? SignatureDate { get; set; }
         public string Notes { get; set; }
+    }
+
+    public partial class WfMasterRequestDto : WfRequestDto
+    {
+        public int? MasterRequestCode { get; set; }
+        public int? RequestTypeCode { get; set; }
+        public int? RequestSubTypeCode { get; set; }
+        public bool IsFromMobile { get; set; }
+        public string RequestTypeName { get; set; }
+        public List<WfMasterRequestSignatureDto> WfMasterRequestSignatures { get; set; }
+    }
+
+    public class WfMasterRequestSignatureDto : WfSignatureDto
+    {
+        public int WfMasterRequestSignatureId { get; set; }
+        public int MasterRequestCode { get; set; }
     }
 
     /// <summary>What a post answers: the request's code and the people mailed.</summary>
