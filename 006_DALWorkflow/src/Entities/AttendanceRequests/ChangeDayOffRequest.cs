@@ -15,15 +15,10 @@ namespace DAL.Workflow.Entities.AttendanceRequests
         public List<ChangeDayoffRequestSignature> ChangeDayoffRequestSignatures { get; set; } = new List<ChangeDayoffRequestSignature>();
     }
 
-    public class ChangeDayoffRequestSignature : IWfSignature
+    public class ChangeDayoffRequestSignature : WfSignature
     {
         public int ChangeDayoffRequestSignatureId { get; set; }
         public long ChangeDayoffRequestId { get; set; }
-        public int LevelNo { get; set; }
-        public int UserCode { get; set; }
-        public int SignatureStatus { get; set; }
-        public DateTime? SignatureDate { get; set; }
-        public string Notes { get; set; }
 
         public Employee User { get; set; }
     }

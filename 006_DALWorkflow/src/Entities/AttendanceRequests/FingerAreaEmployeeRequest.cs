@@ -19,15 +19,10 @@ namespace DAL.Workflow.Entities.AttendanceRequests
         public List<FingerAreaEmployeeRequestSignature> FingerAreaEmployeeRequestSignatures { get; set; } = new List<FingerAreaEmployeeRequestSignature>();
     }
 
-    public class FingerAreaEmployeeRequestSignature : IWfSignature
+    public class FingerAreaEmployeeRequestSignature : WfSignature
     {
         public int FingerAreaEmployeeRequestSignatureId { get; set; }
         public int FingerAreaEmployeeRequestId { get; set; }
-        public int LevelNo { get; set; }
-        public int UserCode { get; set; }
-        public int SignatureStatus { get; set; }
-        public DateTime? SignatureDate { get; set; }
-        public string Notes { get; set; }
 
         public Employee User { get; set; }
     }

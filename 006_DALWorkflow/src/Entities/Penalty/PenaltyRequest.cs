@@ -20,15 +20,10 @@ namespace DAL.Workflow.Entities
         public List<PenaltyRequestSignature> PenaltyRequestSignatures { get; set; } = new List<PenaltyRequestSignature>();
     }
 
-    public class PenaltyRequestSignature : IWfSignature
+    public class PenaltyRequestSignature : WfSignature
     {
         public int PenaltyRequestSignatureId { get; set; }
         public int PenaltyRequestCode { get; set; }
-        public int LevelNo { get; set; }
-        public int UserCode { get; set; }
-        public int SignatureStatus { get; set; }
-        public DateTime? SignatureDate { get; set; }
-        public string Notes { get; set; }
 
         public Employee User { get; set; }
     }

@@ -68,15 +68,10 @@ namespace DAL.Workflow.Entities.RecruitRequests
         public List<CasualRequestSignature> CasualRequestSignatures { get; set; } = new List<CasualRequestSignature>();
     }
 
-    public class CasualRequestSignature : IWfSignature
+    public class CasualRequestSignature : WfSignature
     {
         public int CasualRequestSignatureId { get; set; }
         public int CasualRequestCode { get; set; }
-        public int LevelNo { get; set; }
-        public int UserCode { get; set; }
-        public int SignatureStatus { get; set; }
-        public DateTime? SignatureDate { get; set; }
-        public string Notes { get; set; }
 
         public Employee User { get; set; }
     }

@@ -13,15 +13,10 @@ namespace DAL.Workflow.Entities
         public List<ResignationRequestSignature> ResignationRequestSignatures { get; set; } = new List<ResignationRequestSignature>();
     }
 
-    public class ResignationRequestSignature : IWfSignature
+    public class ResignationRequestSignature : WfSignature
     {
         public int ResignationRequestSignatureId { get; set; }
         public int ResignationRequestCode { get; set; }
-        public int LevelNo { get; set; }
-        public int UserCode { get; set; }
-        public int SignatureStatus { get; set; }
-        public DateTime? SignatureDate { get; set; }
-        public string Notes { get; set; }
 
         public Employee UserCodeNavigation { get; set; }
     }
@@ -41,15 +36,10 @@ namespace DAL.Workflow.Entities
         public List<DisclaimerRequestSignature> DisclaimerRequestSignatures { get; set; } = new List<DisclaimerRequestSignature>();
     }
 
-    public class DisclaimerRequestSignature : IWfSignature
+    public class DisclaimerRequestSignature : WfSignature
     {
         public int DisclaimerRequestSignatureId { get; set; }
         public int DisclaimerRequestCode { get; set; }
-        public int LevelNo { get; set; }
-        public int UserCode { get; set; }
-        public int SignatureStatus { get; set; }
-        public DateTime? SignatureDate { get; set; }
-        public string Notes { get; set; }
 
         public Employee UserCodeNavigation { get; set; }
     }

@@ -33,6 +33,16 @@ namespace DAL.Workflow.Entities
         string Notes { get; set; }
     }
 
+    /// <summary>The columns of a signature of every kind.</summary>
+    public abstract class WfSignature : IWfSignature
+    {
+        public int LevelNo { get; set; }
+        public int UserCode { get; set; }
+        public int SignatureStatus { get; set; }
+        public DateTime? SignatureDate { get; set; }
+        public string Notes { get; set; }
+    }
+
     /// <summary>One row per request of every master kind.</summary>
     public class WfMasterRequest : WfRequest
     {
@@ -54,15 +64,10 @@ namespace DAL.Workflow.Entities
         int MasterRequestCode { get; set; }
     }
 
-    public class WfMasterRequestSignature : IWfSignature
+    public class WfMasterRequestSignature : WfSignature
     {
         public int WfMasterRequestSignatureId { get; set; }
         public int MasterRequestCode { get; set; }
-        public int LevelNo { get; set; }
-        public int UserCode { get; set; }
-        public int SignatureStatus { get; set; }
-        public DateTime? SignatureDate { get; set; }
-        public string Notes { get; set; }
 
         public Employee UserCodeNavigation { get; set; }
     }
