@@ -1,3 +1,5 @@
+// Stand-in for the branch databases, which can't be had here: every branch answers the configured
+// WorkflowConnection, the same SQLite file.
 namespace DAL.Workflow
 {
     /// <summary>The branch databases; here every branch is the configured WorkflowConnection.</summary>

@@ -1,3 +1,5 @@
+// Stand-in for the link to outside systems: no mail server is reached; each mail is written as an
+// .eml file into the folder of the setting Mail:PickupDirectory.
 using Microsoft.Extensions.Configuration;
 using System.Collections.Generic;
 using System.IO;
