@@ -28,7 +28,6 @@ namespace BLL.Workflow
             CreateMap<WfMasterRequest, WfMasterRequestDto>()
                 .ForMember(d => d.RequestTypeName, o => o.MapFrom(s => ((RequestTypeCode)s.RequestTypeCode).ToString()));
             CreateMap<WfMasterRequestDto, WfMasterRequest>()
-                .ForMember(d => d.MasterRequestCode, o => o.Ignore())
                 .ForMember(d => d.RequestTypeCode, o => o.Ignore())
                 .ForAllMembers(KeepWhenNull);
             var explicitMaps = new[] { typeof(WfMasterRequest) };
@@ -42,9 +41,6 @@ namespace BLL.Workflow
                 CreateMap(dtoType, entityType).ForAllMembers(KeepWhenNull);
             }
 
-            CreateMap<ResignationRequestDto, ResignationRequest>()
-                .ForMember(d => d.ResignationRequestCode, o => o.Ignore())
-                .ForAllMembers(KeepWhenNull);
             CreateMap<DisclaimerRequestSignature, DisclaimerSignatureDto>();
 
             // The administrative request reads that answer a DTO derived from the master request's.

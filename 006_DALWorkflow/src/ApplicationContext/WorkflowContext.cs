@@ -34,12 +34,10 @@ namespace DAL.Workflow.ApplicationContext
             var result = SaveChanges();
             if (logData == null || !logData.IsAuditingDataEnabled)
                 return result;
-            var entityType = Model.FindEntityType(entity.GetType());
-            var key = string.Join(",", entityType.FindPrimaryKey().Properties.Select(p => Entry(entity).Property(p.Name).CurrentValue));
             AuditLogs.Add(new AuditLog
             {
-                TableName = entityType.GetTableName(),
-                KeyValue = key,
+                TableName = Model.FindEntityType(entity.GetType()).GetTableName(),
+                KeyValue = KeyOf(entity),
                 Action = action,
                 UserCode = logData.ActionBy,
                 IPAddress = logData.IPAddress,
@@ -48,6 +46,12 @@ namespace DAL.Workflow.ApplicationContext
                 ActionDate = DateTime.Now
             });
             return SaveChanges() + result;
+        }
+
+        /// <summary>The entity's key values, comma-separated.</summary>
+        public string KeyOf(object entity)
+        {
+            return string.Join(",", Entry(entity).Metadata.FindPrimaryKey().Properties.Select(p => Entry(entity).Property(p.Name).CurrentValue));
         }
     }
 }

@@ -47,23 +47,9 @@ namespace BLL.Workflow.AppServices.AttendanceRequests
         /// <summary>Id 0 creates the request, another id edits it; the approvers of the current level are notified.</summary>
         public void SaveChangeDayOffRequest(ChangeDayoffRequestDto value, long id)
         {
-            ChangeDayoffRequest entity;
-            if (id == 0)
-            {
-                entity = _mapper.Map<ChangeDayoffRequest>(value);
-                entity.ChangeDayoffRequestId = 0;
-                entity.ChangeDayoffRequestSignatures = Start<ChangeDayoffRequestSignature>(entity, RequestTypeCode.ChangeDayOff, value.TrackCode);
-                _context.ChangeDayoffRequests.Add(entity);
-            }
-            else
-            {
-                entity = Find(id);
-                _mapper.Map(value, entity);
-                entity.ChangeDayoffRequestId = id;
-            }
-            _context.SaveChanges(LogData, id == 0 ? "Add" : "Edit", entity);
+            var entity = id == 0 ? new ChangeDayoffRequest() : Find(id);
+            SaveRequest(entity, value, value.TrackCode, RequestTypeCode.ChangeDayOff, p => p.ChangeDayoffRequestSignatures);
             value.ChangeDayoffRequestId = entity.ChangeDayoffRequestId;
-            NotifyApprovers(entity.ChangeDayoffRequestSignatures, $"ChangeDayOff request {entity.ChangeDayoffRequestId} waits for your signature");
         }
 
         /// <summary>Deletes the request with its signatures.</summary>
@@ -105,8 +91,7 @@ namespace BLL.Workflow.AppServices.AttendanceRequests
         public void SaveSignature(ChangeDayoffRequestSignatureDto value)
         {
             var request = Find(value.ChangeDayoffRequestId);
-            Sign(request, request.ChangeDayoffRequestSignatures, value.UserId, value.SignatureStatus, value.Notes, value.SignatureDate,
-                $"ChangeDayOff request {request.ChangeDayoffRequestId} waits for your signature");
+            Sign(request, request.ChangeDayoffRequestSignatures, value.UserId, value.SignatureStatus, value.Notes, value.SignatureDate);
         }
         #endregion Signature
 

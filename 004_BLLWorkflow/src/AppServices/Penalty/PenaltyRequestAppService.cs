@@ -63,23 +63,9 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
 
         public Task SavePenaltyRequest(PenaltyRequestDto value, int id = 0)
         {
-            PenaltyRequest entity;
-            if (id == 0)
-            {
-                entity = _mapper.Map<PenaltyRequest>(value);
-                entity.PenaltyRequestSignatures = Start<PenaltyRequestSignature>(entity, RequestTypeCode.Penalty, value.TrackCode);
-                _context.PenaltyRequests.Add(entity);
-                _context.SaveChanges(LogData, "Add", entity);
-                value.PenaltyRequestCode = entity.PenaltyRequestCode;
-            }
-            else
-            {
-                entity = Find(id);
-                _mapper.Map(value, entity);
-                entity.PenaltyRequestCode = id;
-                _context.SaveChanges(LogData, "Edit", entity);
-            }
-            NotifyApprovers(entity.PenaltyRequestSignatures, WaitingSubject(entity.PenaltyRequestCode));
+            var entity = id == 0 ? new PenaltyRequest() : Find(id);
+            SaveRequest(entity, value, value.TrackCode, RequestTypeCode.Penalty, p => p.PenaltyRequestSignatures);
+            value.PenaltyRequestCode = entity.PenaltyRequestCode;
             return Task.CompletedTask;
         }
 
@@ -173,7 +159,7 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
         public Task SaveSignatureAsync(PenaltyRequestSignatureDto value)
         {
             var request = Find(value.PenaltyRequestCode);
-            Sign(request, request.PenaltyRequestSignatures, value.UserCode.GetValueOrDefault(), value.SignatureStatus, value.Notes, value.SignatureDate, WaitingSubject(request.PenaltyRequestCode));
+            Sign(request, request.PenaltyRequestSignatures, value.UserCode.GetValueOrDefault(), value.SignatureStatus, value.Notes, value.SignatureDate);
             return Task.CompletedTask;
         }
         #endregion Signatures
@@ -197,7 +183,6 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
                 && p.WfRequestStatusCode != (int)WfRequestStatusCode.Rejected && p.WfRequestStatusCode != (int)WfRequestStatusCode.Canceled);
         }
 
-        private static string WaitingSubject(int penaltyRequestCode) => $"Penalty request {penaltyRequestCode} waits for your signature";
         #endregion Helpers
     }
 }

@@ -40,15 +40,8 @@ namespace BLL.Workflow.AppServices.RecruitRequests
         {
             // An employee the DTO leaves out is the caller's, or stays.
             var entity = id == 0 ? new CasualRequest { EmployeeCode = (int)actionBy } : Find(id);
-            _mapper.Map(value, entity);
-            if (id == 0)
-            {
-                entity.CasualRequestSignatures = Start<CasualRequestSignature>(entity, RequestTypeCode.Casual, value.TrackCode);
-                _context.CasualRequests.Add(entity);
-            }
-            _context.SaveChanges(LogData, id == 0 ? "Add" : "Edit", entity);
+            SaveRequest(entity, value, value.TrackCode, RequestTypeCode.Casual, p => p.CasualRequestSignatures);
             value.CasualRequestCode = entity.CasualRequestCode;
-            NotifyApprovers(entity.CasualRequestSignatures, Subject(entity));
         }
 
         public Task Remove(int id, long actionBy)
@@ -97,7 +90,7 @@ namespace BLL.Workflow.AppServices.RecruitRequests
         public void SaveSignature(CasualRequestSignatureDto value)
         {
             var request = Find(value.CasualRequestCode);
-            Sign(request, request.CasualRequestSignatures, value.UserCode.GetValueOrDefault(), value.SignatureStatus, value.Notes, value.SignatureDate, Subject(request));
+            Sign(request, request.CasualRequestSignatures, value.UserCode.GetValueOrDefault(), value.SignatureStatus, value.Notes, value.SignatureDate);
         }
         #endregion Signatures
 
@@ -109,6 +102,5 @@ namespace BLL.Workflow.AppServices.RecruitRequests
 
         private static IQueryable<CasualRequest> Named(IQueryable<CasualRequest> requests) => requests.Include(p => p.Employee).Include(p => p.WfRequestStatus);
 
-        private static string Subject(CasualRequest request) => $"Casual request {request.CasualRequestCode} waits for your signature";
     }
 }

@@ -73,7 +73,7 @@ namespace BLL.Workflow.AppServices.RecruitRequests
         public void SaveSignature(NewHireRequestSignatureDto value)
         {
             var request = Find(value.MasterRequestCode);
-            Sign(request, request.WfMasterRequestSignatures, value.UserCode.GetValueOrDefault(), value.SignatureStatus, value.Notes, value.SignatureDate, $"{RequestType} request {request.MasterRequestCode} waits for your signature");
+            Sign(request, request.WfMasterRequestSignatures, value.UserCode.GetValueOrDefault(), value.SignatureStatus, value.Notes, value.SignatureDate);
         }
         #endregion Signatures
     }

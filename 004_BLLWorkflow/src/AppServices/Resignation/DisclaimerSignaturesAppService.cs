@@ -57,8 +57,7 @@ namespace BLL.Workflow.AppServices
         public Task SaveDisclaimerSignature(DisclaimerSignatureDto value)
         {
             var request = Find(value.DisclaimerRequestCode);
-            Sign(request, request.DisclaimerRequestSignatures, value.UserCode.GetValueOrDefault(), value.SignatureStatus, value.Notes, value.SignatureDate,
-                $"Disclaimer request {request.DisclaimerRequestCode} waits for your signature");
+            Sign(request, request.DisclaimerRequestSignatures, value.UserCode.GetValueOrDefault(), value.SignatureStatus, value.Notes, value.SignatureDate);
             return Task.CompletedTask;
         }
 

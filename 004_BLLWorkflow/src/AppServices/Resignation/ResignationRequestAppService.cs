@@ -34,7 +34,6 @@ namespace BLL.Workflow.AppServices
                 ?? throw new KeyNotFoundException($"No resignation request has the code {id}.");
         }
 
-        private static string WaitSubject(ResignationRequest request) => $"Resignation request {request.ResignationRequestCode} waits for your signature";
 
         #region Requests
         public PagingResult<ResignationRequestDto> GetAll(RequestSearchDto search)
@@ -74,22 +73,9 @@ namespace BLL.Workflow.AppServices
 
         public Task SaveResignationRequest(ResignationRequestDto value, int id)
         {
-            ResignationRequest entity;
-            if (id == 0)
-            {
-                entity = _mapper.Map<ResignationRequest>(value);
-                entity.ResignationRequestSignatures = Start<ResignationRequestSignature>(entity, RequestTypeCode.Resignation, value.TrackCode);
-                _context.ResignationRequests.Add(entity);
-                _context.SaveChanges(LogData, "Add", entity);
-                value.ResignationRequestCode = entity.ResignationRequestCode;
-            }
-            else
-            {
-                entity = Find(id);
-                _mapper.Map(value, entity);
-                _context.SaveChanges(LogData, "Edit", entity);
-            }
-            NotifyApprovers(entity.ResignationRequestSignatures, WaitSubject(entity));
+            var entity = id == 0 ? new ResignationRequest() : Find(id);
+            SaveRequest(entity, value, value.TrackCode, RequestTypeCode.Resignation, p => p.ResignationRequestSignatures);
+            value.ResignationRequestCode = entity.ResignationRequestCode;
             return Task.CompletedTask;
         }
 
@@ -134,7 +120,7 @@ namespace BLL.Workflow.AppServices
         public Task SaveSignature(ResignationRequestSignatureDto value)
         {
             var request = Find(value.ResignationRequestCode);
-            Sign(request, request.ResignationRequestSignatures, value.UserCode.GetValueOrDefault(), value.SignatureStatus, value.Notes, value.SignatureDate, WaitSubject(request));
+            Sign(request, request.ResignationRequestSignatures, value.UserCode.GetValueOrDefault(), value.SignatureStatus, value.Notes, value.SignatureDate);
             return Task.CompletedTask;
         }
         #endregion Signatures

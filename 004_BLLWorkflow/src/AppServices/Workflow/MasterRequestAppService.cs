@@ -39,22 +39,16 @@ namespace BLL.Workflow.AppServices
         /// <summary>Saves a new request, pending, with its track's waiting signatures; fills the DTO's code and answers the first approvers.</summary>
         protected List<EmployeeDto> AddRequest(WfMasterRequestDto value)
         {
-            var entity = _mapper.Map<WfMasterRequest>(value);
-            entity.RequestTypeCode = (int)RequestType;
-            entity.WfMasterRequestSignatures = Start<WfMasterRequestSignature>(entity, RequestType, value.TrackCode);
-            _context.WfMasterRequests.Add(entity);
-            _context.SaveChanges(LogData, "Add", entity);
+            var entity = new WfMasterRequest { RequestTypeCode = (int)RequestType };
+            var approvers = SaveRequest(entity, value, value.TrackCode, RequestType, p => p.WfMasterRequestSignatures);
             value.MasterRequestCode = entity.MasterRequestCode;
-            return NotifyApprovers(entity.WfMasterRequestSignatures, $"{RequestType} request {entity.MasterRequestCode} waits for your signature");
+            return approvers;
         }
 
         /// <summary>Updates the stored request from the DTO and answers the approvers of its current level.</summary>
         protected List<EmployeeDto> EditRequest(WfMasterRequestDto value)
         {
-            var entity = Find(value.MasterRequestCode.GetValueOrDefault());
-            _mapper.Map(value, entity);
-            _context.SaveChanges(LogData, "Edit", entity);
-            return NotifyApprovers(entity.WfMasterRequestSignatures, $"{RequestType} request {entity.MasterRequestCode} waits for your signature");
+            return SaveRequest(Find(value.MasterRequestCode.GetValueOrDefault()), value, null, RequestType, p => p.WfMasterRequestSignatures);
         }
 
         /// <summary>Deletes the request with its signatures (and its detail row, by cascade).</summary>

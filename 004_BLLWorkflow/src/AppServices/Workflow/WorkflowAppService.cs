@@ -6,6 +6,7 @@ using DAL.Workflow.WorkflowGlobal;
 using DALTATO.ExtensionMethods;
 using DALTATO.ExtensionMethods.Paging;
 using DALTATO.Integration;
+using Microsoft.EntityFrameworkCore;
 using Models.Workflow;
 using System;
 using System.Collections.Generic;
@@ -87,7 +88,7 @@ namespace BLL.Workflow.AppServices
         /// and date). A rejection rejects the request, the last approval approves it; otherwise the
         /// next level's approvers are answered and notified. The signature is saved and audited.
         /// </summary>
-        protected List<EmployeeDto> Sign(IWfRequest request, IEnumerable<IWfSignature> signatures, long userCode, int signatureStatus, string notes, DateTime? signatureDate, string subject)
+        protected List<EmployeeDto> Sign(IWfRequest request, IEnumerable<IWfSignature> signatures, long userCode, int signatureStatus, string notes, DateTime? signatureDate)
         {
             if (signatureStatus != (int)SignatureStatus.Approved && signatureStatus != (int)SignatureStatus.Rejected)
                 throw new ArgumentException("A signature approves (1) or rejects (2) the request.");
@@ -106,7 +107,7 @@ namespace BLL.Workflow.AppServices
             else if (CurrentLevel(list) == null)
                 request.WfRequestStatusCode = (int)WfRequestStatusCode.Approved;
             _context.SaveChanges(LogData, "Sign", signature);
-            return request.WfRequestStatusCode == (int)WfRequestStatusCode.Pending ? NotifyApprovers(list, subject) : new List<EmployeeDto>();
+            return request.WfRequestStatusCode == (int)WfRequestStatusCode.Pending ? NotifyApprovers(list, WaitingSubject(request)) : new List<EmployeeDto>();
         }
 
         /// <summary>The rows of a lookup in code order.</summary>
@@ -124,6 +125,36 @@ namespace BLL.Workflow.AppServices
             request.Canceled = false;
             request.TrackCode = ChooseTrack(trackCode, requestType);
             return CreateSignatures<TSignature>(request.TrackCode.Value, request.EmployeeCode);
+        }
+
+        /// <summary>
+        /// Saves a request from its DTO: a new one (not yet in the context) starts on its track with
+        /// its waiting signatures, a stored one is updated; its key stays its own. Answers the
+        /// approvers of its current level, notified.
+        /// </summary>
+        protected List<EmployeeDto> SaveRequest<TRequest, TSignature>(TRequest request, object value, int? trackCode, RequestTypeCode requestType,
+            Func<TRequest, List<TSignature>> signatures) where TRequest : WfRequest where TSignature : WfSignature, new()
+        {
+            var entry = _context.Entry(request);
+            var isNew = entry.State == EntityState.Detached;
+            var keys = entry.Metadata.FindPrimaryKey().Properties.Select(p => entry.Property(p.Name)).ToList();
+            var keyValues = keys.Select(p => p.CurrentValue).ToList();
+            _mapper.Map(value, request, value.GetType(), typeof(TRequest));
+            keys.ForEach(p => p.CurrentValue = keyValues[keys.IndexOf(p)]);
+            if (isNew)
+            {
+                signatures(request).AddRange(Start<TSignature>(request, requestType, trackCode));
+                _context.Add(request);
+            }
+            _context.SaveChanges(LogData, isNew ? "Add" : "Edit", request);
+            return NotifyApprovers(signatures(request), WaitingSubject(request));
+        }
+
+        /// <summary>The subject of the mail that asks the approvers to sign the request.</summary>
+        private string WaitingSubject(object request)
+        {
+            var kind = request is WfMasterRequest master ? ((RequestTypeCode)master.RequestTypeCode).ToString() : request.GetType().Name.Replace("Request", "");
+            return $"{kind} request {_context.KeyOf(request)} waits for your signature";
         }
 
         protected void Cancel(WfRequest request, long actionBy, DateTime actionDate)
