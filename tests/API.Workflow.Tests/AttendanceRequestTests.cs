@@ -4,6 +4,7 @@ using Microsoft.EntityFrameworkCore.Migrations.Operations;
 using Microsoft.Extensions.DependencyInjection;
 using Migrations.Workflow.Migrations;
 using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -46,6 +47,9 @@ namespace API.Workflow.Tests
             await client.GetJson($"{Url}/CancelRequest?id={otherId}");
             var canceled = await client.GetJson($"{Url}/{otherId}");
             Assert.Equal((4, true), (canceled.GetProperty("wfRequestStatusCode").GetInt32(), canceled.GetProperty("canceled").GetBoolean()));
+            // An edit of a request that no longer waits asks nobody to sign: the only such mail is the one sent when it was posted.
+            await client.PutJson($"{Url}/{otherId}", new { employeeCode = 1, notes = "after cancel" });
+            Assert.Single(Directory.GetFiles(Path.Combine(_factory.Folder, "mail"), "*.eml").Select(File.ReadAllText), p => p.Contains($"Subject: ChangeDayoff request {otherId} waits"));
 
             await client.DeleteJson($"{Url}/{id}");
             await client.DeleteJson($"{Url}/{otherId}");
@@ -63,6 +67,8 @@ namespace API.Workflow.Tests
 
             await Assert.ThrowsAsync<HttpRequestException>(() => _factory.Caller(3).PostJson($"{SignatureUrl}/SaveSignature", new { changeDayoffRequestId = id, signatureStatus = 1 }));
             await _factory.Caller(2).PostJson($"{SignatureUrl}/SaveSignature", new { changeDayoffRequestId = id, signatureStatus = 1, notes = "ok" });
+            waiting = await _factory.Caller(3).PostJson($"{SignatureUrl}/GetRequestSignaturesByUser", new { srchUserId = 3 });
+            Assert.Equal(new[] { "Mona Ali", "Omar Farouk" }, waiting.GetProperty("rows")[0].GetProperty("changeDayoffRequestSignatures").EnumerateArray().Select(p => p.GetProperty("userName").GetString()));
             await _factory.Caller(3).PostJson($"{SignatureUrl}/SaveSignature", new { changeDayoffRequestId = id, signatureStatus = 1, notes = "fine" });
 
             var client = _factory.Caller(4);

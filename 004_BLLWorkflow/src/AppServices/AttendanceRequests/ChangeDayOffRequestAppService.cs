@@ -78,7 +78,7 @@ namespace BLL.Workflow.AppServices.AttendanceRequests
 
         public PagingResult<ChangeDayoffRequestDto> GetRequestSignaturesByUser(RequestSearchDto search)
         {
-            return WaitingFor<ChangeDayoffRequest, ChangeDayoffRequestDto>(Named(_context.ChangeDayoffRequests).Include(p => p.ChangeDayoffRequestSignatures), p => p.ChangeDayoffRequestSignatures, search);
+            return WaitingFor<ChangeDayoffRequest, ChangeDayoffRequestDto>(Named(_context.ChangeDayoffRequests).Include(p => p.ChangeDayoffRequestSignatures).ThenInclude(p => p.User), p => p.ChangeDayoffRequestSignatures, search);
         }
 
         public PagingResult<ChangeDayoffRequestSignatureDto> GetRequestHistoryForEmployee(RequestSearchDto search)

@@ -147,7 +147,7 @@ namespace BLL.Workflow.AppServices.AdministrativeRequests
 
         public PagingResult<PenaltyRequestDto> GetRequestSignaturesByUser(RequestSearchDto search)
         {
-            return WaitingFor<PenaltyRequest, PenaltyRequestDto>(Named(_context.PenaltyRequests).Include(p => p.PenaltyRequestSignatures), p => p.PenaltyRequestSignatures, search);
+            return WaitingFor<PenaltyRequest, PenaltyRequestDto>(Named(_context.PenaltyRequests).Include(p => p.PenaltyRequestSignatures).ThenInclude(p => p.User), p => p.PenaltyRequestSignatures, search);
         }
 
         public PagingResult<PenaltyRequestSignatureDto> GetRequestHistoryForEmployee(RequestSearchDto search)

@@ -66,7 +66,7 @@ namespace BLL.Workflow.AppServices.RecruitRequests
 
         public PagingResult<WfMasterRequestDto> GetRequestSignaturesByUser(RequestSearchDto search)
         {
-            return WaitingFor<WfMasterRequest, WfMasterRequestDto>(Requests.Include(p => p.EmployeeCodeNavigation).Include(p => p.WfRequestStatus).Include(p => p.WfMasterRequestSignatures),
+            return WaitingFor<WfMasterRequest, WfMasterRequestDto>(Requests.Include(p => p.EmployeeCodeNavigation).Include(p => p.WfRequestStatus).Include(p => p.WfMasterRequestSignatures).ThenInclude(p => p.UserCodeNavigation),
                 p => p.WfMasterRequestSignatures, search);
         }
 

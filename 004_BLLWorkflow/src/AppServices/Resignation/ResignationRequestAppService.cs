@@ -107,7 +107,7 @@ namespace BLL.Workflow.AppServices
         /// <summary>The pending requests waiting at their current level for search.SrchUserId, one page.</summary>
         public PagingResult<ResignationRequestDto> GetRequestSignaturesByUser(RequestSearchDto search)
         {
-            return WaitingFor<ResignationRequest, ResignationRequestDto>(Named.Include(p => p.ResignationRequestSignatures), p => p.ResignationRequestSignatures, search);
+            return WaitingFor<ResignationRequest, ResignationRequestDto>(Named.Include(p => p.ResignationRequestSignatures).ThenInclude(p => p.UserCodeNavigation), p => p.ResignationRequestSignatures, search);
         }
 
         /// <summary>The signatures given on the requests of search.EmployeeCode, newest first, one page.</summary>

@@ -129,8 +129,8 @@ namespace BLL.Workflow.AppServices
 
         /// <summary>
         /// Saves a request from its DTO: a new one (not yet in the context) starts on its track with
-        /// its waiting signatures, a stored one is updated; its key stays its own. Answers the
-        /// approvers of its current level, notified.
+        /// its waiting signatures, a stored one is updated; its key stays its own. While it is
+        /// pending, answers the approvers of its current level, notified; otherwise none.
         /// </summary>
         protected List<EmployeeDto> SaveRequest<TRequest, TSignature>(TRequest request, object value, int? trackCode, RequestTypeCode requestType,
             Func<TRequest, List<TSignature>> signatures) where TRequest : WfRequest where TSignature : WfSignature, new()
@@ -147,7 +147,7 @@ namespace BLL.Workflow.AppServices
                 _context.Add(request);
             }
             _context.SaveChanges(LogData, isNew ? "Add" : "Edit", request);
-            return NotifyApprovers(signatures(request), WaitingSubject(request));
+            return request.WfRequestStatusCode == (int)WfRequestStatusCode.Pending ? NotifyApprovers(signatures(request), WaitingSubject(request)) : new List<EmployeeDto>();
         }
 
         /// <summary>The subject of the mail that asks the approvers to sign the request.</summary>
