@@ -53,7 +53,7 @@ namespace BLL.Workflow.AppServices.RecruitRequests
             request.ModifiedDate = clientDate;
             _context.WfJobOfferRequests.Find(masterRequestCode).SectionCode = sectionCode;
             _context.SaveChanges(LogData, "Edit", request);
-            NotifyApprovers(request.WfMasterRequestSignatures, $"{RequestType} request {masterRequestCode} waits for your signature");
+            NotifyApprovers(request, request.WfMasterRequestSignatures);
             return Task.CompletedTask;
         }
 

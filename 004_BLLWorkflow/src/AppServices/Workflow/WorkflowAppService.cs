@@ -65,13 +65,19 @@ namespace BLL.Workflow.AppServices
             return signatures.Where(p => !signedLevels.Contains(p.LevelNo)).Min(p => (int?)p.LevelNo);
         }
 
-        /// <summary>The approvers of the current level; they are mailed when SendMailData.IsSendMail is set.</summary>
-        protected List<EmployeeDto> NotifyApprovers(IEnumerable<IWfSignature> signatures, string subject)
+        /// <summary>
+        /// While the request is pending, the approvers of its current level, asked to sign it (mailed
+        /// when SendMailData.IsSendMail is set); none otherwise.
+        /// </summary>
+        protected List<EmployeeDto> NotifyApprovers(IWfRequest request, IEnumerable<IWfSignature> signatures)
         {
+            if (request.WfRequestStatusCode != (int)WfRequestStatusCode.Pending)
+                return new List<EmployeeDto>();
             var level = CurrentLevel(signatures);
             var codes = signatures.Where(p => p.LevelNo == level).Select(p => p.UserCode).ToList();
             var approvers = _mapper.Map<List<EmployeeDto>>(_context.Employees.Where(p => codes.Contains(p.EmployeeCode)).OrderBy(p => p.EmployeeCode).ToList());
-            Notify(approvers, subject);
+            var kind = request is WfMasterRequest master ? ((RequestTypeCode)master.RequestTypeCode).ToString() : request.GetType().Name.Replace("Request", "");
+            Notify(approvers, $"{kind} request {_context.KeyOf(request)} waits for your signature");
             return approvers;
         }
 
@@ -107,7 +113,7 @@ namespace BLL.Workflow.AppServices
             else if (CurrentLevel(list) == null)
                 request.WfRequestStatusCode = (int)WfRequestStatusCode.Approved;
             _context.SaveChanges(LogData, "Sign", signature);
-            return request.WfRequestStatusCode == (int)WfRequestStatusCode.Pending ? NotifyApprovers(list, WaitingSubject(request)) : new List<EmployeeDto>();
+            return NotifyApprovers(request, list);
         }
 
         /// <summary>The rows of a lookup in code order.</summary>
@@ -147,14 +153,7 @@ namespace BLL.Workflow.AppServices
                 _context.Add(request);
             }
             _context.SaveChanges(LogData, isNew ? "Add" : "Edit", request);
-            return request.WfRequestStatusCode == (int)WfRequestStatusCode.Pending ? NotifyApprovers(signatures(request), WaitingSubject(request)) : new List<EmployeeDto>();
-        }
-
-        /// <summary>The subject of the mail that asks the approvers to sign the request.</summary>
-        private string WaitingSubject(object request)
-        {
-            var kind = request is WfMasterRequest master ? ((RequestTypeCode)master.RequestTypeCode).ToString() : request.GetType().Name.Replace("Request", "");
-            return $"{kind} request {_context.KeyOf(request)} waits for your signature";
+            return NotifyApprovers(request, signatures(request));
         }
 
         protected void Cancel(WfRequest request, long actionBy, DateTime actionDate)
