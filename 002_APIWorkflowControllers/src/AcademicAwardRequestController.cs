@@ -83,6 +83,7 @@ namespace API.Workflow.Controllers
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -152,6 +153,7 @@ namespace API.Workflow.Controllers
                 return await GetProblem(ex);
             }
         }
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SearchAwardRequestByType")]
         public async Task<IActionResult> SearchAwardRequestByType([FromBody] RequestSearchDto search,int awardType)

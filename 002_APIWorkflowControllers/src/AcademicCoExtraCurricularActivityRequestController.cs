@@ -85,6 +85,7 @@ namespace API.Workflow.Controllers
         }
 
 
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -162,6 +163,7 @@ namespace API.Workflow.Controllers
                 return await GetProblem(ex);
             }
         }
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SearchCoExtraCurricularActivityRequestByType")]
         public async Task<IActionResult> SearchCoExtraCurricularActivityRequestByType([FromBody] RequestSearchDto search,int activityType)

@@ -97,9 +97,7 @@ namespace API.Workflow.Controllers
         }
 
 
-        /// <summary>
-        /// Unlike the other request reads, this action has no authorization-action attribute.
-        /// </summary>
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -195,6 +193,7 @@ namespace API.Workflow.Controllers
         /// committeeType is not marked FromBody, so it is bound from the query or route, apart from
         /// the body criteria.
         /// </summary>
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SearchCommitteeRequestByType")]
         public async Task<IActionResult> SearchCommitteeRequestByType([FromBody] RequestSearchDto search, int committeeType)

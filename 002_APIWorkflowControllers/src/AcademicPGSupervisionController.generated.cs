@@ -109,9 +109,7 @@ namespace API.Workflow.Controllers
         }
         #endregion
         #region HttpGet - Single
-        /// <summary>
-        /// Unlike the other single reads here, this one has no DALTATOAuthorizationAction attribute.
-        /// </summary>
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -206,8 +204,9 @@ namespace API.Workflow.Controllers
         #region RequestsByType
         /// <summary>
         /// instituteCode has no source attribute, so it binds from the query string while the
-        /// search comes from the body; this action has no DALTATOAuthorizationAction attribute.
+        /// search comes from the body.
         /// </summary>
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SearchPGSupervisionRequestByType")]
         public async Task<IActionResult> SearchPGSupervisionRequestByType([FromBody] RequestSearchDto search, int instituteCode)

@@ -80,6 +80,7 @@ namespace API.Workflow.Controllers
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -159,6 +160,7 @@ namespace API.Workflow.Controllers
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SearchProfDevCommunityServiceRequestByType")]
         public async Task<IActionResult> SearchScientificActivityRequestByType([FromBody] RequestSearchDto search, int serviceType)

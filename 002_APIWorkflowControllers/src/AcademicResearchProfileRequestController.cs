@@ -77,6 +77,7 @@ namespace API.Workflow.Controllers
                 return await GetProblem(ex);
             }
         }
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -143,6 +144,7 @@ namespace API.Workflow.Controllers
         }
 
 
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SearchResearchProfileRequestByType")]
         public async Task<IActionResult> SearchResearchProfileRequestByType(

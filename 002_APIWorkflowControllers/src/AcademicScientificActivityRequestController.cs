@@ -79,6 +79,7 @@ namespace API.Workflow.Controllers
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -151,6 +152,7 @@ namespace API.Workflow.Controllers
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SearchScientificActivityRequestByType")]
         public async Task<IActionResult> SearchScientificActivityRequestByType(

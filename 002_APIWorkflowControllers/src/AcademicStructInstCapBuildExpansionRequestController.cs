@@ -78,6 +78,7 @@ namespace API.Workflow.Controllers
                 return await GetProblem(exc);
             }
         }
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -145,6 +146,7 @@ namespace API.Workflow.Controllers
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SearchStructInstCapBuildExpansionRequestByType")]
         public async Task<IActionResult> SearchStructInstCapBuildExpansionRequestByType([FromBody] RequestSearchDto search, int activityTypeCode)

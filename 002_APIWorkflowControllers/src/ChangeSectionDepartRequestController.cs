@@ -84,6 +84,7 @@ namespace API.Workflow.Controllers
         }
 
 
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {

@@ -28,6 +28,7 @@ namespace API.Workflow.Controllers
             _appServiceSignature = appServiceSignature;
         }
 
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -67,6 +68,7 @@ namespace API.Workflow.Controllers
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpGet]
         // GetMasterRequestsSigsByDelegationId
         [Route("GetMasterRequestsSigsByDelegationId")]
@@ -86,6 +88,7 @@ namespace API.Workflow.Controllers
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("GetMasterRequestByDelegationId/{id}")]
         public async Task<IActionResult> GetMasterRequestByDelegationId(int id)

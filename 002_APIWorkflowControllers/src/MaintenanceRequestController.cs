@@ -107,6 +107,7 @@ namespace API.Workflow.Controllers
 
         #region GetById
 
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {

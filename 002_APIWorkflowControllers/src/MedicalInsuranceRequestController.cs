@@ -121,6 +121,7 @@ namespace API.Workflow.Controllers
         #endregion
 
         #region GetById
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {

@@ -73,6 +73,7 @@ namespace API.Workflow.Controllers
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpGet("GetDetailsWithDiscountNav/{id}")]
         public async Task<IActionResult> GetDetailsWithDiscountNav(long id)
         {
@@ -231,6 +232,7 @@ namespace API.Workflow.Controllers
                 return await GetProblem(ex);
             }
         }
+        [DALTATOAuthorizationAction]
         [HttpGet("GetEmployeePenaltyHistory")]
         public async Task<IActionResult> GetEmployeePenaltyHistory(int employeeCode, byte? period, short? year)
         {

@@ -92,10 +92,7 @@ namespace API.Workflow.Controllers
             }
         }
 
-        /// <summary>
-        /// This read has no DALTATOAuthorizationAction attribute, unlike GetDetails and
-        /// GetWithOutSigById.
-        /// </summary>
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -190,9 +187,9 @@ namespace API.Workflow.Controllers
             }
         }
         /// <summary>
-        /// No authorization attribute, and requestId is bound from the query string rather than the
-        /// route.
+        /// requestId is bound from the query string rather than the route.
         /// </summary>
+        [DALTATOAuthorizationAction]
         [HttpGet("GetDetailCustomForSave")]
         public async Task<IActionResult> GetDetailCustomForSave(int requestId)
         {

@@ -68,6 +68,7 @@ namespace API.Workflow.Controllers
         /// Unlike the reimbursement controller, GetById is awaited here, so its failures also reach
         /// GetProblem.
         /// </summary>
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -194,8 +195,9 @@ namespace API.Workflow.Controllers
 
         }
         /// <summary>
-        /// No authorization attribute, unlike GetDetails, and no ActionBy is passed to the service.
+        /// No ActionBy is passed to the service.
         /// </summary>
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("GetFullDetails/{id}")]
         public async Task<IActionResult> GetFullDetails(int id)

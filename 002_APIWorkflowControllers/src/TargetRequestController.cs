@@ -96,6 +96,7 @@ namespace API.Workflow.Controllers
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -137,6 +138,7 @@ namespace API.Workflow.Controllers
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpPost, Route("UpdateTargetRequest")]
         public async Task<IActionResult> UpdateTargetRequest([FromBody] WfMasterRequestDto value)
         {

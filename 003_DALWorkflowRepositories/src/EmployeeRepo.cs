@@ -159,19 +159,15 @@ namespace DAL.Workflow.Repositories
                 }
                 if (attendDisplayResignationEmployee && (month > 0 && year > 0))
                 {
-                    var fromDateString = fromDate.ToString("yyyy/MM/dd");
-                    // The date is written into the SQL without quotes, so SQL Server reads it as
-                    // an expression, not as a quoted date literal.
-                    sql.AppendLine("AND e.ResignationDate >= " + fromDateString);
+                    sql.AppendLine("AND e.ResignationDate >= @fromDate");
                 }
                 if (!(attendDisplayResignationEmployee) && month > 0 && year > 0)
                 {
-                    var toDateString = toDate.ToString("yyyy/MM/dd");
                     // Keeps employees with no resignation date or one after the period end.
-                    sql.AppendLine("AND (e.ResignationDate IS NULL OR e.ResignationDate > " + toDateString + ")");
+                    sql.AppendLine("AND (e.ResignationDate IS NULL OR e.ResignationDate > @toDate)");
                 }
 
-                var DataList = sqlConn.Query<EmployeeInfo>(sql.ToString()).ToList();
+                var DataList = sqlConn.Query<EmployeeInfo>(sql.ToString(), new { fromDate, toDate }).ToList();
                 sqlConn.Close();
 
                 employees = DataList.Select(p => new EmployeeInfo()

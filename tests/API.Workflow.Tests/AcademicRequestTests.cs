@@ -64,10 +64,60 @@ namespace API.Workflow.Tests
             Assert.Equal(0, (await client.PostJson($"{url}/Search{route}", new { srchUserId = 1 })).GetProperty("totalCount").GetInt32());
         }
 
-        [Fact]
-        public async Task Authorized_route_answers_401_without_a_caller()
+        [Theory]
+        [InlineData("POST", "AcademicAwardRequest/SearchAcademicAwardRequest")]
+        [InlineData("GET", "AcademicCommitteeRequest/1")]
+        [InlineData("GET", "AcademicPGSupervisionRequest/1")]
+        [InlineData("POST", "AcademicPGSupervisionRequest/SearchPGSupervisionRequestByType?instituteCode=5")]
+        [InlineData("GET", "AcademicStructInstCapBuildExpansionRequest/1")]
+        [InlineData("GET", "ChangeSectionDepartRequest/1")]
+        [InlineData("GET", "CasualRequest/GetCasualRequestAndSectionPositionSecurityUsers?SecurityUser=1&locationCode=1&requestCode=1")]
+        [InlineData("GET", "ScholarshipRequest/1")]
+        [InlineData("POST", "TargetRequest/UpdateTargetRequest")]
+        [InlineData("GET", "VehicleRequest/1")]
+        [InlineData("GET", "AcademicSponserRequest/1")]
+        [InlineData("GET", "MedicalInsuranceRequest/1")]
+        [InlineData("GET", "HireCandidateRequest/1")]
+        [InlineData("GET", "AcademicAwardRequest/1")]
+        [InlineData("POST", "AcademicAwardRequest/SearchAwardRequestByType?awardType=5")]
+        [InlineData("GET", "AcademicCoExtraCurricularActivityRequest/1")]
+        [InlineData("POST", "AcademicCoExtraCurricularActivityRequest/SearchCoExtraCurricularActivityRequestByType?activityType=5")]
+        [InlineData("POST", "AcademicCommitteeRequest/SearchCommitteeRequestByType?committeeType=5")]
+        [InlineData("GET", "AcademicProfDevCommunityServiceRequest/1")]
+        [InlineData("POST", "AcademicProfDevCommunityServiceRequest/SearchProfDevCommunityServiceRequestByType?serviceType=5")]
+        [InlineData("GET", "AcademicResearchProfileRequest/1")]
+        [InlineData("POST", "AcademicResearchProfileRequest/SearchResearchProfileRequestByType?researchProfileType=5")]
+        [InlineData("GET", "AcademicScientificActivityRequest/1")]
+        [InlineData("POST", "AcademicScientificActivityRequest/SearchScientificActivityRequestByType?scientificActivityType=5")]
+        [InlineData("POST", "AcademicSponserRequest/SearchSponserRequestByType?fundStatusCode=5")]
+        [InlineData("POST", "AcademicStructInstCapBuildExpansionRequest/SearchStructInstCapBuildExpansionRequestByType?activityTypeCode=5")]
+        [InlineData("GET", "EmployeeDelegationRequest/1")]
+        [InlineData("GET", "EmployeeDelegationRequest/GetMasterRequestsSigsByDelegationId?delegationId=1")]
+        [InlineData("GET", "EmployeeDelegationRequest/GetMasterRequestByDelegationId/1")]
+        [InlineData("GET", "IntroductionLetterRequest/1")]
+        [InlineData("GET", "MaintenanceRequest/1")]
+        [InlineData("GET", "MedicalInquiryRequest/1")]
+        [InlineData("GET", "PrintBusinessCardRequest/1")]
+        [InlineData("GET", "AssignmentRequest/1")]
+        [InlineData("GET", "HireCandidateRequest/GetWithOutSigById/1")]
+        [InlineData("GET", "ManpowerBudgetRequest/1")]
+        [InlineData("GET", "NewJobRequest/1")]
+        [InlineData("GET", "NewJobRequest/GetById/1")]
+        [InlineData("GET", "RenewContractRequest/1")]
+        [InlineData("POST", "RenewContractRequest/GetEmployeesRenewContract")]
+        [InlineData("GET", "ReimbursementRequest/1")]
+        [InlineData("GET", "ReimbursementRequest/GetDetailCustomForSave?requestId=1")]
+        [InlineData("GET", "ResignationRequest/1")]
+        [InlineData("GET", "ResignationRequest/GetFullDetails/1")]
+        [InlineData("GET", "TargetRequest/1")]
+        [InlineData("GET", "TaskForceRequest/1")]
+        [InlineData("GET", "PenaltyRequest/GetDetailsWithDiscountNav/1")]
+        [InlineData("GET", "PenaltyRequest/GetEmployeePenaltyHistory?employeeCode=1")]
+        [InlineData("POST", "ChangeDayOffRequestSignature/GetRequestHistory")]
+        public async Task Authorized_route_answers_401_without_a_caller(string method, string route)
         {
-            var response = await _factory.CreateClient().PostAsJsonAsync("api/AcademicAwardRequest/SearchAcademicAwardRequest", new { });
+            var client = _factory.CreateClient();
+            var response = method == "GET" ? await client.GetAsync("api/" + route) : await client.PostAsJsonAsync("api/" + route, new { });
             Assert.Equal(HttpStatusCode.Unauthorized, response.StatusCode);
         }
 

@@ -47,7 +47,7 @@ namespace API.Workflow.Tests
             var read = await owner.GetJson($"{Url}/{code}");
             Assert.Equal("edited", read.GetProperty("notes").GetString());
             Assert.Equal(1, read.GetProperty("wfRequestStatusCode").GetInt32());
-            var full = await _factory.CreateClient().GetJson($"{Url}/GetFullDetails/{code}");
+            var full = await owner.GetJson($"{Url}/GetFullDetails/{code}");
             Assert.Equal("Ahmed Hassan", full.GetProperty("employeeName").GetString());
             Assert.Equal(new[] { "Mona Ali", "Omar Farouk" }, full.GetProperty("resignationRequestSignatures").EnumerateArray().Select(p => p.GetProperty("userName").GetString()));
 

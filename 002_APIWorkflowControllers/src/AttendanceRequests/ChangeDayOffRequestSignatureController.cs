@@ -68,6 +68,7 @@ namespace API.Workflow.Controllers.AttendanceRequests
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("GetRequestHistory")]
         public async Task<IActionResult> GetRequestHistory([FromBody] RequestSearchDto search)

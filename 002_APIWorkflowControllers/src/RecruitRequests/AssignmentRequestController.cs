@@ -80,6 +80,7 @@ namespace API.Workflow.Controllers.RecruitRequests
         }
 
         // GET api/<controller>/5
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {

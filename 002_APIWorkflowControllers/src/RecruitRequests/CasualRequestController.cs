@@ -199,6 +199,7 @@ namespace API.Workflow.Controllers.RecruitRequests
         }
 
 
+        [DALTATOAuthorizationAction]
         [Route("GetCasualRequestAndSectionPositionSecurityUsers")]
         [HttpGet]
         public async Task<IActionResult> GetCasualRequestAndSectionPositionSecurityUsers(int SecurityUser, byte locationCode, int requestCode)

@@ -61,6 +61,7 @@ namespace API.Workflow.Controllers.RecruitRequests
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("GetWithOutSigById/{id}")]
         public async Task<IActionResult> GetWithOutSigById(int id)
@@ -76,6 +77,7 @@ namespace API.Workflow.Controllers.RecruitRequests
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {

@@ -84,6 +84,7 @@ namespace API.Workflow.Controllers.RecruitRequests
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {

@@ -73,9 +73,9 @@ namespace API.Workflow.Controllers.RecruitRequests
         }
 
         /// <summary>
-        /// This route and GetById return the same thing, and neither carries the authorization
-        /// filter, unlike the other reads.
+        /// This route and GetById return the same thing.
         /// </summary>
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -90,6 +90,7 @@ namespace API.Workflow.Controllers.RecruitRequests
             }
         }
 
+        [DALTATOAuthorizationAction]
         [Route("GetById/{id}")]
         [HttpGet]
         public async Task<IActionResult> GetById(int id)

@@ -81,8 +81,9 @@ namespace API.Workflow.Controllers.RecruitRequests
         }
 
         /// <summary>
-        /// Reads a request by id with no authorization filter, unlike GetDetails.
+        /// Reads a request by id.
         /// </summary>
+        [DALTATOAuthorizationAction]
         [HttpGet("{id}")]
         public async Task<IActionResult> Get(int id)
         {
@@ -187,12 +188,13 @@ namespace API.Workflow.Controllers.RecruitRequests
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpPost("GetEmployeesRenewContract")]
         public async Task<IActionResult> GetEmployeesRenewContract([FromBody] GetEmployeesRenewContractDto search)
         {
             try
             {
-                // No authorization filter. The eligible employees are scoped by the caller's
+                // The eligible employees are scoped by the caller's
                 // ActionBy as an int, in addition to the search body.
                 var result = _appService.GetEmployeesRenewContract(search, (int)ActionBy);
                 return GetOk(result);
