@@ -26,8 +26,7 @@ using DAL.Workflow;
 namespace API.Workflow.Controllers
 {
     /// <summary>
-    /// Supervision request controller; the route name comes from the class name, which differs from
-    /// the file name.
+    /// Supervision request controller; the route name comes from the class name.
     /// </summary>
     public class AcademicPGSupervisionRequestController : DALTATOControllerBaseController
     {
