@@ -28,9 +28,9 @@ namespace API.Workflow.Controllers
         {
             try
             {
-                var universities = _appService.GetAll();
+                var result = _appService.GetAll();
 
-                return GetOk(universities);
+                return GetOk(result);
 
 
             }
@@ -46,9 +46,9 @@ namespace API.Workflow.Controllers
         {
             try
             {
-                var universities = _appService.GetById(id);
+                var result = _appService.GetById(id);
 
-                return GetOk(universities);
+                return GetOk(result);
 
 
             }

@@ -163,7 +163,7 @@ namespace API.Workflow.Controllers
         [DALTATOAuthorizationAction]
         [HttpPost]
         [Route("SearchProfDevCommunityServiceRequestByType")]
-        public async Task<IActionResult> SearchScientificActivityRequestByType([FromBody] RequestSearchDto search, int serviceType)
+        public async Task<IActionResult> SearchProfDevCommunityServiceRequestByType([FromBody] RequestSearchDto search, int serviceType)
         {
             try
             {

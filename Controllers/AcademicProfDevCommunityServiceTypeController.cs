@@ -31,9 +31,9 @@ namespace API.Workflow.Controllers
         {
             try
             {
-                var postGetResult = _appService.GetAll();
+                var result = _appService.GetAll();
 
-                return GetOk(postGetResult);
+                return GetOk(result);
             }
             catch (Exception ex)
             {

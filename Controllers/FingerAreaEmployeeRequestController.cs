@@ -34,8 +34,8 @@ namespace API.Workflow.Controllers
         {
             try
             {
-                var returnt = await _appService.GetPrepareForSignatureSave(id);
-                return GetOk(returnt);
+                var result = await _appService.GetPrepareForSignatureSave(id);
+                return GetOk(result);
             }
             catch (Exception ex)
             {

@@ -181,8 +181,8 @@ namespace API.Workflow.Controllers
         {
             try
             {
-                decimal pGrid = _appService.GetPenalitesDaysCountPerMonth(employeeCode,penaltyRequestCode);
-                return GetOk(pGrid);
+                decimal daysCount = _appService.GetPenalitesDaysCountPerMonth(employeeCode,penaltyRequestCode);
+                return GetOk(daysCount);
             }
             catch (Exception ex)
             {
@@ -195,8 +195,8 @@ namespace API.Workflow.Controllers
         {
             try
             {
-                WfTrackDto pGrid = _appService.GetSkippableMainTrack(employeeCode, requestTypeCode);
-                return GetOk(pGrid);
+                WfTrackDto track = _appService.GetSkippableMainTrack(employeeCode, requestTypeCode);
+                return GetOk(track);
             }
             catch (Exception ex)
             {
@@ -209,7 +209,7 @@ namespace API.Workflow.Controllers
         {
             try
             {
-                var result = _appService.CheckDiscount(DiscountByDay, DiscountByValue, PenaltyCode == null ? (short?)null : (short)PenaltyCode, PenaltyRepeatType);
+                var result = _appService.CheckDiscount(DiscountByDay, DiscountByValue, PenaltyCode, PenaltyRepeatType);
                 return GetOk(result);
             }
             catch (Exception ex)

@@ -52,8 +52,8 @@ namespace API.Workflow.Controllers
         {
             try
             {
-                var returnt = _appService.GetAll(search);
-                return GetOk(returnt);
+                var result = _appService.GetAll(search);
+                return GetOk(result);
             }
             catch (Exception ex)
             {

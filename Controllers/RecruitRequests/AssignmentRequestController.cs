@@ -54,8 +54,8 @@ namespace API.Workflow.Controllers.RecruitRequests
         {
             try
             {
-                WfMasterRequestDto _AssignmentRequest = await _appService.GetDetails(id);
-                return GetOk(_AssignmentRequest);
+                WfMasterRequestDto assignmentRequest = await _appService.GetDetails(id);
+                return GetOk(assignmentRequest);
             }
             catch (Exception ex)
             {
@@ -86,8 +86,8 @@ namespace API.Workflow.Controllers.RecruitRequests
         {
             try
             {
-                WfMasterRequestDto _AssignmentRequest = await _appService.GetById(id);
-                return GetOk(_AssignmentRequest);
+                WfMasterRequestDto assignmentRequest = await _appService.GetById(id);
+                return GetOk(assignmentRequest);
             }
             catch (Exception ex)
             {

@@ -61,8 +61,8 @@ namespace API.Workflow.Controllers.RecruitRequests
         {
             try
             {
-                CasualRequestDto _CasualRequest = _appService.GetDetails(id);
-                return GetOk(_CasualRequest);
+                CasualRequestDto casualRequest = _appService.GetDetails(id);
+                return GetOk(casualRequest);
             }
             catch (Exception ex)
             {
@@ -115,10 +115,9 @@ namespace API.Workflow.Controllers.RecruitRequests
             value.SetAuditProperties(CreateModifyDto.CreateFactory(ActionBy, ActionDate, CreateModifyDto.FillOptions.Add));
             try
             {
-                int id = 0;
                 _appService.LogData = HeaderData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
                 _appService.SendMailData = HeaderData.SendMailData(IsSendMail, IsGeneralPassword);
-                _appService.SaveCasualRequest(value, id, ActionBy);
+                _appService.SaveCasualRequest(value, 0, ActionBy);
                 return GetOk(HttpStatusCode.OK);
             }
             catch (Exception ex)

@@ -170,8 +170,8 @@ namespace API.Workflow.Controllers.RecruitRequests
         {
             try
             {
-                var categories = _appService.GetPositionBudgetDetails(sectionCode, masterRequestCode);
-                return GetOk(categories);
+                var result = _appService.GetPositionBudgetDetails(sectionCode, masterRequestCode);
+                return GetOk(result);
             }
             catch (Exception ex)
             {

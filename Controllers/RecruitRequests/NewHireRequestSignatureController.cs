@@ -50,8 +50,8 @@ namespace API.Workflow.Controllers.RecruitRequests
             {
                 // The id is the hiring request's id, so the result is the list of all signatures
                 // on that request.
-                List<NewHireRequestSignatureDto> lKResult = _appServiceSignatures.GetNewHireRequestSignature(id);
-                return GetOk(lKResult);
+                List<NewHireRequestSignatureDto> result = _appServiceSignatures.GetNewHireRequestSignature(id);
+                return GetOk(result);
             }
             catch (Exception ex)
             {

@@ -179,8 +179,8 @@ namespace API.Workflow.Controllers.RecruitRequests
                 // Only the log data is set here; the mail settings are left as they are on the
                 // service.
                 _appService.LogData = HeaderData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
-                var lKResult = await _appService.DocumentContract(id);
-                return GetOk(lKResult);
+                var result = await _appService.DocumentContract(id);
+                return GetOk(result);
             }
             catch (Exception ex)
             {
@@ -211,8 +211,8 @@ namespace API.Workflow.Controllers.RecruitRequests
             try
             {
                 // A lookup list with no authorization filter and no input.
-                var lKresult = _appService.GetRecommendationType();
-                return GetOk(lKresult);
+                var result = _appService.GetRecommendationType();
+                return GetOk(result);
             }
             catch (Exception ex)
             {
