@@ -27,7 +27,7 @@ namespace DAL.Workflow.Repositories
             var query = "exec  Emp_GetEmployeeSalaryDetails @EmpCode =" + empCode.ToString();
             // Only band code 1 is taken; Amount is copied into ItemValue, and a missing row or a
             // null amount gives 0.
-            return DapperDataLayer.Query<SalaryItem>(ConnectionManager.BranchConnectionString, query.ToString(), null)
+            return DapperDataLayer.Query<SalaryItem>(ConnectionManager.BranchConnectionString, query, null)
                                 .ToList().Select(e => new SalaryItem { BandCode = e.BandCode, ItemValue = e.Amount }).ToList()
                                 .Where(p => p.BandCode == 1).Select(p => p.ItemValue).FirstOrDefault() ?? 0;
         }

@@ -103,9 +103,9 @@ namespace DAL.Workflow.Repositories.BasicData
 
             TimeSpan? timeMorning = null;
             timeEvening = null;
-            double? valueEvening2 = new double?(0);
-            double? valueEvening = new double?(0);
-            double? valueMorning = new double?(0);
+            double? valueEvening2 = 0;
+            double? valueEvening = 0;
+            double? valueMorning = 0;
             OvertimeType OvertimeTypeEvening;
             TimeSpan substractOneMinutFromOverlap = new TimeSpan(0, 1, 0);
             TimeSpan? tempEvening = null;
@@ -173,11 +173,10 @@ namespace DAL.Workflow.Repositories.BasicData
             // duration (possibly null) is returned.
             if (morning && (eveningAfter || eveningBefore))
             {
-                TimeSpan? tempTotalTime = timeEvening + timeMorning;
                 // Blended factor is the minute-weighted average of the window factors. For
                 // example, 60 morning minutes at 1.5 give 90 and 30 evening minutes at 2 give 60,
                 // so the factor is 150 / 90 ≈ 1.67.
-                double factor = (valueEvening2.GetValueOrDefault() + valueEvening.GetValueOrDefault() + valueMorning.GetValueOrDefault()) / tempTotalTime.Value.TotalMinutes;
+                double factor = (valueEvening2.GetValueOrDefault() + valueEvening.GetValueOrDefault() + valueMorning.GetValueOrDefault()) / (timeEvening + timeMorning).Value.TotalMinutes;
                 // The fetched entity is tracked by the context, so this Factor change stays on it.
                 // A later SaveChanges on the same context would write it to the database.
                 OvertimeType OvertimeTypeOpenLaw = _context.OvertimeTypes.FirstOrDefault(p => p.OvertimeTypeCode == (int)Enums.General.تعیین_عنوان_اضافه_کار.قانونمند);
@@ -194,17 +193,17 @@ namespace DAL.Workflow.Repositories.BasicData
         /// </summary>
         public bool CheckFromAndToTimeMorning(TimeSpan? timeFrom, TimeSpan? timeTo)
         {
-            bool morning = false;
-            bool eveningAfter = false;
+            bool fromMorning = false;
+            bool toMorning = false;
             OvertimeType OvertimeTypeMorning = _context.OvertimeTypes.FirstOrDefault(p => p.OvertimeTypeCode == (int)Enums.General.تعیین_عنوان_اضافه_کار.صبح);
 
             if (OvertimeTypeMorning != null && OvertimeTypeMorning.FromTime <= timeFrom && OvertimeTypeMorning.ToTime >= timeFrom)
-                morning = true;
+                fromMorning = true;
 
             if (OvertimeTypeMorning != null && OvertimeTypeMorning.FromTime <= timeTo && OvertimeTypeMorning.ToTime >= timeTo)
-                eveningAfter = true;
+                toMorning = true;
 
-            if (morning && eveningAfter)
+            if (fromMorning && toMorning)
                 return true;
             else
                 return false;
@@ -216,37 +215,37 @@ namespace DAL.Workflow.Repositories.BasicData
         /// </summary>
         public bool CheckFromAndToTimeEvening(TimeSpan? timeFrom, TimeSpan? timeTo, out bool fromEvening2TOEvening1)
         {
-            bool morning = false;
-            bool eveningAfter = false;
-            bool eveningAfter2 = false;
-            bool eveningAfter3 = false;
+            bool fromEvening = false;
+            bool fromEvening2 = false;
+            bool toEvening = false;
+            bool toEvening1 = false;
             fromEvening2TOEvening1 = false;
-            OvertimeType OvertimeTypeMorning = _context.OvertimeTypes.FirstOrDefault(p => p.OvertimeTypeCode == (int)Enums.General.تعیین_عنوان_اضافه_کار.عصر_پس);
-            OvertimeType OvertimeTypeMorning2 = _context.OvertimeTypes.FirstOrDefault(p => p.OvertimeTypeCode == (int)Enums.General.تعیین_عنوان_اضافه_کار.عصر_قبل);
+            OvertimeType OvertimeTypeEvening = _context.OvertimeTypes.FirstOrDefault(p => p.OvertimeTypeCode == (int)Enums.General.تعیین_عنوان_اضافه_کار.عصر_پس);
+            OvertimeType OvertimeTypeEvening2 = _context.OvertimeTypes.FirstOrDefault(p => p.OvertimeTypeCode == (int)Enums.General.تعیین_عنوان_اضافه_کار.عصر_قبل);
 
             // The عصر_پس window is tested first, so a start inside both windows counts as عصر_پس
             // and never sets the out flag.
-            if (OvertimeTypeMorning != null && OvertimeTypeMorning.FromTime <= timeFrom && OvertimeTypeMorning.ToTime >= timeFrom)
-                morning = true;
-            else if (OvertimeTypeMorning2 != null && OvertimeTypeMorning2.FromTime <= timeFrom && OvertimeTypeMorning2.ToTime >= timeFrom)
+            if (OvertimeTypeEvening != null && OvertimeTypeEvening.FromTime <= timeFrom && OvertimeTypeEvening.ToTime >= timeFrom)
+                fromEvening = true;
+            else if (OvertimeTypeEvening2 != null && OvertimeTypeEvening2.FromTime <= timeFrom && OvertimeTypeEvening2.ToTime >= timeFrom)
             {
-                morning = true;
-                eveningAfter = true;
+                fromEvening = true;
+                fromEvening2 = true;
             }
 
-            if (OvertimeTypeMorning != null && OvertimeTypeMorning.FromTime <= timeTo && OvertimeTypeMorning.ToTime >= timeTo)
+            if (OvertimeTypeEvening != null && OvertimeTypeEvening.FromTime <= timeTo && OvertimeTypeEvening.ToTime >= timeTo)
             {
-                eveningAfter3 = true;
-                eveningAfter2 = true;
+                toEvening1 = true;
+                toEvening = true;
             }
-            else if (OvertimeTypeMorning2 != null && OvertimeTypeMorning2.FromTime <= timeTo && OvertimeTypeMorning2.ToTime >= timeTo)
-                eveningAfter2 = true;
+            else if (OvertimeTypeEvening2 != null && OvertimeTypeEvening2.FromTime <= timeTo && OvertimeTypeEvening2.ToTime >= timeTo)
+                toEvening = true;
 
 
-            if (eveningAfter && eveningAfter3)
+            if (fromEvening2 && toEvening1)
                 fromEvening2TOEvening1 = true;
 
-            if (morning && eveningAfter2)
+            if (fromEvening && toEvening)
                 return true;
             else
                 return false;
@@ -258,9 +257,7 @@ namespace DAL.Workflow.Repositories.BasicData
         /// </summary>
         public OvertimeType GetOvertimeTypeByHour(TimeSpan? timeFrom, TimeSpan? timeTo)
         {
-            OvertimeType OvertimeType = _context.OvertimeTypes.FirstOrDefault(p => p.FromTime <= timeFrom && p.ToTime >= timeFrom);
-
-            return OvertimeType;
+            return _context.OvertimeTypes.FirstOrDefault(p => p.FromTime <= timeFrom && p.ToTime >= timeFrom);
         }
 
         public OvertimeType GetOvertimeTypeOpenLawMorning(TimeSpan? timeFrom, TimeSpan? timeTo)
@@ -280,19 +277,17 @@ namespace DAL.Workflow.Repositories.BasicData
 
             TimeSpan? timeEveningLaw = timeTo - eveningStartTime;
 
-            double? valueEveningMorning = 0;
             double? valueEvening = 0;
+            double? valueMorning = 0;
             // Minutes are rounded before weighting so that seconds do not skew the average. The
             // divisor is rounded the same way.
-            valueEveningMorning = Math.Round(timeEvening.Value.TotalMinutes) * overtimeTypeEvening.Factor;
-
-            double tempTime = (timeMorning.Value.TotalMinutes + timeEveningLaw.Value.TotalMinutes);
-            valueEvening = Math.Round(tempTime) * overtimeTypeMorning.Factor;
+            valueEvening = Math.Round(timeEvening.Value.TotalMinutes) * overtimeTypeEvening.Factor;
+            valueMorning = Math.Round(timeMorning.Value.TotalMinutes + timeEveningLaw.Value.TotalMinutes) * overtimeTypeMorning.Factor;
 
             TimeSpan? timeSum = timeEvening + timeMorning + timeEveningLaw;
             // Weighted average over the three parts. The minutes after the cut are weighted with
             // the morning window's factor.
-            double overtimeTypefactor = (valueEveningMorning.GetValueOrDefault() + valueEvening.GetValueOrDefault()) / Math.Round(timeSum.Value.TotalMinutes);
+            double overtimeTypefactor = (valueEvening.GetValueOrDefault() + valueMorning.GetValueOrDefault()) / Math.Round(timeSum.Value.TotalMinutes);
 
             OvertimeType overtimeTypeOpenLaw = _context.OvertimeTypes
                 .FirstOrDefault(p => p.OvertimeTypeCode == (int)Enums.General.تعیین_عنوان_اضافه_کار.قانونمند);
@@ -320,15 +315,14 @@ namespace DAL.Workflow.Repositories.BasicData
 
             TimeSpan? timeEveningLaw = eveningStartTime - timeFrom;
 
-            double? valueEveningMorning = 0;
             double? valueEvening = 0;
-            double tempTime = timeEvening.Value.TotalMinutes;
+            double? valueMorning = 0;
 
-            valueEveningMorning = Math.Round(tempTime + timeEveningLaw.Value.TotalMinutes) * overtimeTypeEvening.Factor;
-            valueEvening = Math.Round(timeMorning.Value.TotalMinutes) * overtimeTypeMorning.Factor;
+            valueEvening = Math.Round(timeEvening.Value.TotalMinutes + timeEveningLaw.Value.TotalMinutes) * overtimeTypeEvening.Factor;
+            valueMorning = Math.Round(timeMorning.Value.TotalMinutes) * overtimeTypeMorning.Factor;
 
             TimeSpan? timeSum = timeEvening + timeMorning + timeEveningLaw;
-            double overtimeTypefactor = (valueEveningMorning.GetValueOrDefault() + valueEvening.GetValueOrDefault()) / Math.Round(timeSum.Value.TotalMinutes);
+            double overtimeTypefactor = (valueEvening.GetValueOrDefault() + valueMorning.GetValueOrDefault()) / Math.Round(timeSum.Value.TotalMinutes);
 
             OvertimeType overtimeTypeOpenLaw = _context.OvertimeTypes.FirstOrDefault(p => p.OvertimeTypeCode == (int)Enums.General.تعیین_عنوان_اضافه_کار.قانونمند);
             if (overtimeTypeOpenLaw != null)
@@ -352,8 +346,8 @@ namespace DAL.Workflow.Repositories.BasicData
 
             TimeSpan? timeMorning = null;
             TimeSpan? timeEvening = null;
-            double? valueEvening2 = new double?(0);
-            double? valueEvening = new double?(0);
+            double? valueEvening2 = 0;
+            double? valueMorning = 0;
 
             OvertimeType OvertimeTypeEvening;
 
@@ -364,14 +358,14 @@ namespace DAL.Workflow.Repositories.BasicData
             {
                 morning = true;
                 timeMorning = OvertimeTypeMorning.ToTime - timeFrom;
-                valueEvening = timeMorning.Value.TotalMinutes * OvertimeTypeMorning.Factor;
+                valueMorning = timeMorning.Value.TotalMinutes * OvertimeTypeMorning.Factor;
             }
             else if (OvertimeTypeMorning != null && OvertimeTypeMorning.FromTime <= timeTo
                 && OvertimeTypeMorning.ToTime >= timeTo)
             {
                 morning = true;
                 timeMorning = timeTo - OvertimeTypeMorning.FromTime;
-                valueEvening = timeMorning.Value.TotalMinutes * OvertimeTypeMorning.Factor;
+                valueMorning = timeMorning.Value.TotalMinutes * OvertimeTypeMorning.Factor;
             }
 
             OvertimeTypeEvening = _context.OvertimeTypes.FirstOrDefault(p => p.OvertimeTypeCode == (int)Enums.General.تعیین_عنوان_اضافه_کار.عصر_پس);
@@ -409,7 +403,7 @@ namespace DAL.Workflow.Repositories.BasicData
             {
                 // The average uses whichever evening duration was assigned last. A span matching
                 // both evening windows contributes only the عصر_قبل part.
-                double factor = (valueEvening.GetValueOrDefault() + valueEvening2.GetValueOrDefault()) / (timeEvening + timeMorning).Value.TotalMinutes;
+                double factor = (valueMorning.GetValueOrDefault() + valueEvening2.GetValueOrDefault()) / (timeEvening + timeMorning).Value.TotalMinutes;
                 overtimeTypeOpenLaw = _context.OvertimeTypes.FirstOrDefault(p => p.OvertimeTypeCode == (int)Enums.General.تعیین_عنوان_اضافه_کار.قانونمند);
                 if (overtimeTypeOpenLaw != null)
                     overtimeTypeOpenLaw.Factor = factor;
@@ -429,8 +423,7 @@ namespace DAL.Workflow.Repositories.BasicData
         /// </summary>
         public OvertimeType GetOvertimeTypeByTimeFrom(TimeSpan timeFrom)
         {
-            OvertimeType OvertimeType = _context.OvertimeTypes.FirstOrDefault(p => p.FromTime <= timeFrom && p.ToTime >= timeFrom);
-            return OvertimeType;
+            return _context.OvertimeTypes.FirstOrDefault(p => p.FromTime <= timeFrom && p.ToTime >= timeFrom);
         }
 
         #endregion Implementation of IOverTimeTypeRepo
