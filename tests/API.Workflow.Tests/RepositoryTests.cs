@@ -14,7 +14,7 @@ using Xunit;
 
 namespace API.Workflow.Tests
 {
-    /// <summary>The first commit's repositories, resolved from the started program's services.</summary>
+    /// <summary>The repositories, resolved from the started program's services.</summary>
     public class RepositoryTests : IClassFixture<WorkflowFactory>
     {
         private readonly IServiceProvider _services;
